@@ -1,0 +1,10 @@
+namespace Survival{
+
+	/// <summary>
+	/// Source of damage taken.
+	/// </summary>
+	public enum DmgType{
+		Mobs,
+		Hunger
+	};
+}

@@ -1,0 +1,11 @@
+namespace Survival{
+
+	/// <summary>
+	/// Control surface for a rideable creature.
+	/// </summary>
+	public interface IMount{
+		void Stop();
+		void Run();
+		bool IsMoving();
+	}
+}
