@@ -247,7 +247,7 @@ namespace Survival
                             interactingItem = dobj.gObject().GetComponent<InteractingItem>();
                             if (interactingItem != null)
                             {
-                                if (GUIManager.Instance.gameMod == GameMod.Game)
+                                if (GUIManager.Instance.gameMod == GAMEMOD.GAME)
                                 {
                                     if (interactingItem.IsActive())
                                     {

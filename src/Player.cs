@@ -314,7 +314,7 @@ namespace Survival
 
             damageCD = 0.75f;
 
-            if(dmgType == DmgType.Strike)
+            if(dmgType == DmgType.Mobs)
             {
                 GUIManager.Instance.DamageImage();
                 int rnd = Random.Range(0, 2);

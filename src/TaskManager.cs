@@ -30,10 +30,10 @@ public class TaskManager : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// TaskType.none is dropped here so it never advances any task.
+	/// TaskType.Null is dropped here so it never advances any task.
 	/// </summary>
 	public void SendTask(TaskType taskType, float value){
-		if(taskType != TaskType.none){
+		if(taskType != TaskType.Null){
 			for(int i = 0;i < taskList.Count; i++){
 				taskList[i].SetTaskValue(taskType, value);
 			}
