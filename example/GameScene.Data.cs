@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.AI;
+using static Survival.ItemType;
 
 namespace Survival.Example
 {
@@ -11,10 +12,10 @@ namespace Survival.Example
     {
         static readonly (ItemType, int)[] StartInventory =
         {
-            (ItemType.TOOL_AXE_STONE, 1), (ItemType.TOOL_PICK_WOOD, 1), (ItemType.TOOL_SPEAR_WOOD, 1), (ItemType.TOOL_HUMMER, 1),
-            (ItemType.TOOL_BOW, 1), (ItemType.TOOL_ROD, 1), (ItemType.TOOL_TORCH, 2), (ItemType.RES_ARROW, 10),
-            (ItemType.FOOD_MEAT_COOKED, 3), (ItemType.FOOD_MEDKIT, 1), (ItemType.RES_SEEDS_MELON, 2), (ItemType.BUILD_CUBE_WOOD, 5),
-            (ItemType.BUILD_CHEST, 1), (ItemType.BUILD_GARDEN, 1), (ItemType.BUILD_WORKBENCH, 1), (ItemType.RES_WOOD, 5), (ItemType.RES_ROCK, 5)
+            (TOOL_AXE_STONE, 1), (TOOL_PICK_WOOD, 1), (TOOL_SPEAR_WOOD, 1), (TOOL_HUMMER, 1),
+            (TOOL_BOW, 1), (TOOL_ROD, 1), (TOOL_TORCH, 2), (RES_ARROW, 10),
+            (FOOD_MEAT_COOKED, 3), (FOOD_MEDKIT, 1), (RES_SEEDS_MELON, 2), (BUILD_CUBE_WOOD, 5),
+            (BUILD_CHEST, 1), (BUILD_GARDEN, 1), (BUILD_WORKBENCH, 1), (RES_WOOD, 5), (RES_ROCK, 5)
         };
 
         /// <summary>
@@ -22,28 +23,28 @@ namespace Survival.Example
         /// </summary>
         static readonly (ItemType type, string en, string ru)[] ItemNames =
         {
-            (ItemType.TOOL_HAND, "Hand", "Рука"), (ItemType.TOOL_HUMMER, "Hammer", "Молоток"),
-            (ItemType.TOOL_AXE_STONE, "Stone axe", "Каменный топор"), (ItemType.TOOL_AXE_METAL, "Metal axe", "Железный топор"),
-            (ItemType.TOOL_PICK_WOOD, "Wooden pick", "Деревянная кирка"), (ItemType.TOOL_PICK_METAL, "Metal pick", "Железная кирка"),
-            (ItemType.TOOL_SPEAR_WOOD, "Wooden spear", "Деревянное копьё"), (ItemType.TOOL_SPEAR_METAL, "Metal spear", "Железное копьё"),
-            (ItemType.TOOL_BOW, "Bow", "Лук"), (ItemType.TOOL_ROD, "Fishing rod", "Удочка"), (ItemType.TOOL_TORCH, "Torch", "Факел"),
-            (ItemType.RES_WOOD, "Wood", "Дерево"), (ItemType.RES_ROCK, "Rock", "Камень"), (ItemType.RES_LEAF, "Leaf", "Лист"),
-            (ItemType.RES_ORE_COAL, "Coal", "Уголь"), (ItemType.RES_ORE_METAL, "Metal ore", "Железная руда"),
-            (ItemType.RES_ORE_GOLD, "Gold ore", "Золотая руда"), (ItemType.RES_WOOD_BOARD, "Board", "Доска"),
-            (ItemType.RES_METAL_BAR, "Metal bar", "Слиток железа"), (ItemType.RES_GOLD_BAR, "Gold bar", "Слиток золота"),
-            (ItemType.RES_POWDER, "Powder", "Порох"), (ItemType.RES_PAPER, "Paper", "Бумага"), (ItemType.RES_ARROW, "Arrow", "Стрела"),
-            (ItemType.RES_POT, "Pot", "Котелок"), (ItemType.RES_SEEDS_MELON, "Melon seeds", "Семена дыни"),
-            (ItemType.RES_SEEDS_BANANA, "Banana seeds", "Семена банана"), (ItemType.RES_SEEDS_POTATO, "Potato seeds", "Семена картофеля"),
-            (ItemType.FOOD_FISH, "Fish", "Рыба"), (ItemType.FOOD_FISH_COOKED, "Cooked fish", "Жареная рыба"),
-            (ItemType.FOOD_MEAT, "Meat", "Мясо"), (ItemType.FOOD_MEAT_COOKED, "Cooked meat", "Жареное мясо"),
-            (ItemType.FOOD_POTATO, "Potato", "Картофель"), (ItemType.FOOD_POTATO_COOKED, "Baked potato", "Печёный картофель"),
-            (ItemType.FOOD_CONSERV, "Canned food", "Консервы"), (ItemType.FOOD_DESERT, "Dessert", "Десерт"),
-            (ItemType.FOOD_BANANA, "Banana", "Банан"), (ItemType.FOOD_MELON, "Melon", "Дыня"),
-            (ItemType.FOOD_SOUP_FISH, "Fish soup", "Уха"), (ItemType.FOOD_SOUP_MEAT, "Meat soup", "Мясной суп"),
-            (ItemType.FOOD_SOUP_VEGAN, "Vegetable soup", "Овощной суп"), (ItemType.FOOD_WATER, "Water", "Вода"),
-            (ItemType.FOOD_MEDKIT, "Medkit", "Аптечка"), (ItemType.OTHER_MAP, "Map", "Карта"),
-            (ItemType.PLANT_BANANA, "Banana palm", "Банановая пальма"), (ItemType.PLANT_MELON, "Melon plant", "Куст дыни"),
-            (ItemType.PLANT_POTATO, "Potato plant", "Куст картофеля"), (ItemType.OTHER_BOAT, "Boat", "Лодка")
+            (TOOL_HAND, "Hand", "Рука"), (TOOL_HUMMER, "Hammer", "Молоток"),
+            (TOOL_AXE_STONE, "Stone axe", "Каменный топор"), (TOOL_AXE_METAL, "Metal axe", "Железный топор"),
+            (TOOL_PICK_WOOD, "Wooden pick", "Деревянная кирка"), (TOOL_PICK_METAL, "Metal pick", "Железная кирка"),
+            (TOOL_SPEAR_WOOD, "Wooden spear", "Деревянное копьё"), (TOOL_SPEAR_METAL, "Metal spear", "Железное копьё"),
+            (TOOL_BOW, "Bow", "Лук"), (TOOL_ROD, "Fishing rod", "Удочка"), (TOOL_TORCH, "Torch", "Факел"),
+            (RES_WOOD, "Wood", "Дерево"), (RES_ROCK, "Rock", "Камень"), (RES_LEAF, "Leaf", "Лист"),
+            (RES_ORE_COAL, "Coal", "Уголь"), (RES_ORE_METAL, "Metal ore", "Железная руда"),
+            (RES_ORE_GOLD, "Gold ore", "Золотая руда"), (RES_WOOD_BOARD, "Board", "Доска"),
+            (RES_METAL_BAR, "Metal bar", "Слиток железа"), (RES_GOLD_BAR, "Gold bar", "Слиток золота"),
+            (RES_POWDER, "Powder", "Порох"), (RES_PAPER, "Paper", "Бумага"), (RES_ARROW, "Arrow", "Стрела"),
+            (RES_POT, "Pot", "Котелок"), (RES_SEEDS_MELON, "Melon seeds", "Семена дыни"),
+            (RES_SEEDS_BANANA, "Banana seeds", "Семена банана"), (RES_SEEDS_POTATO, "Potato seeds", "Семена картофеля"),
+            (FOOD_FISH, "Fish", "Рыба"), (FOOD_FISH_COOKED, "Cooked fish", "Жареная рыба"),
+            (FOOD_MEAT, "Meat", "Мясо"), (FOOD_MEAT_COOKED, "Cooked meat", "Жареное мясо"),
+            (FOOD_POTATO, "Potato", "Картофель"), (FOOD_POTATO_COOKED, "Baked potato", "Печёный картофель"),
+            (FOOD_CONSERV, "Canned food", "Консервы"), (FOOD_DESERT, "Dessert", "Десерт"),
+            (FOOD_BANANA, "Banana", "Банан"), (FOOD_MELON, "Melon", "Дыня"),
+            (FOOD_SOUP_FISH, "Fish soup", "Уха"), (FOOD_SOUP_MEAT, "Meat soup", "Мясной суп"),
+            (FOOD_SOUP_VEGAN, "Vegetable soup", "Овощной суп"), (FOOD_WATER, "Water", "Вода"),
+            (FOOD_MEDKIT, "Medkit", "Аптечка"), (OTHER_MAP, "Map", "Карта"),
+            (PLANT_BANANA, "Banana palm", "Банановая пальма"), (PLANT_MELON, "Melon plant", "Куст дыни"),
+            (PLANT_POTATO, "Potato plant", "Куст картофеля"), (OTHER_BOAT, "Boat", "Лодка")
         };
 
         /// <summary>
@@ -52,32 +53,32 @@ namespace Survival.Example
         /// </summary>
         static readonly (ItemType type, BuildType build, string tag, string en, string ru)[] Builds =
         {
-            (ItemType.BUILD_CUBE_WOOD, BuildType.CubeWood, "Cube", "Wooden block", "Деревянный блок"),
-            (ItemType.BUILD_CUBE_STONE, BuildType.CubeStone, "Cube", "Stone block", "Каменный блок"),
-            (ItemType.BUILD_CUBE_METAL, BuildType.CubeMetal, "Cube", "Metal block", "Железный блок"),
-            (ItemType.BUILD_WALL_WOOD, BuildType.Wall, "Wall", "wall", "Стена"),
-            (ItemType.BUILD_WALL_W_WOOD, BuildType.WallWindow, "Wall", "window wall", "Стена с окном"),
-            (ItemType.BUILD_WALL_D_WOOD, BuildType.WallDoor, "Wall", "door wall", "Стена с дверью"),
-            (ItemType.BUILD_PLATFORM_WOOD, BuildType.Platform, "Platform", "floor", "Пол"),
-            (ItemType.BUILD_ROOF_WOOD, BuildType.Platform, "Platform", "roof", "Крыша"),
-            (ItemType.BUILD_FENCE_WOOD, BuildType.Fence, "Build", "fence", "Забор"),
-            (ItemType.BUILD_STAIR_WOOD, BuildType.Stair, "Build", "stairs", "Лестница"),
-            (ItemType.BUILD_STOVE, BuildType.Stove, "Build", "Stove", "Печь"),
-            (ItemType.BUILD_WORKBENCH, BuildType.Workbench, "Build", "Workbench", "Верстак"),
-            (ItemType.BUILD_GARDEN, BuildType.Gardenbed, "Build", "Garden bed", "Грядка"),
-            (ItemType.BUILD_BONFIRE, BuildType.Bonfire, "Build", "Bonfire", "Костёр"),
-            (ItemType.BUILD_BED, BuildType.Bed, "Build", "Bed", "Кровать"),
-            (ItemType.BUILD_TABLE, BuildType.Table, "Build", "Table", "Стол"),
-            (ItemType.BUILD_CHAIR, BuildType.Chair, "Build", "Chair", "Стул"),
-            (ItemType.BUILD_WARDROBE, BuildType.Wardrobe, "Build", "Wardrobe", "Шкаф"),
-            (ItemType.BUILD_CHEST, BuildType.Chest, "Build", "Chest", "Сундук")
+            (BUILD_CUBE_WOOD, BuildType.CubeWood, "Cube", "Wooden block", "Деревянный блок"),
+            (BUILD_CUBE_STONE, BuildType.CubeStone, "Cube", "Stone block", "Каменный блок"),
+            (BUILD_CUBE_METAL, BuildType.CubeMetal, "Cube", "Metal block", "Железный блок"),
+            (BUILD_WALL_WOOD, BuildType.Wall, "Wall", "wall", "Стена"),
+            (BUILD_WALL_W_WOOD, BuildType.WallWindow, "Wall", "window wall", "Стена с окном"),
+            (BUILD_WALL_D_WOOD, BuildType.WallDoor, "Wall", "door wall", "Стена с дверью"),
+            (BUILD_PLATFORM_WOOD, BuildType.Platform, "Platform", "floor", "Пол"),
+            (BUILD_ROOF_WOOD, BuildType.Platform, "Platform", "roof", "Крыша"),
+            (BUILD_FENCE_WOOD, BuildType.Fence, "Build", "fence", "Забор"),
+            (BUILD_STAIR_WOOD, BuildType.Stair, "Build", "stairs", "Лестница"),
+            (BUILD_STOVE, BuildType.Stove, "Build", "Stove", "Печь"),
+            (BUILD_WORKBENCH, BuildType.Workbench, "Build", "Workbench", "Верстак"),
+            (BUILD_GARDEN, BuildType.Gardenbed, "Build", "Garden bed", "Грядка"),
+            (BUILD_BONFIRE, BuildType.Bonfire, "Build", "Bonfire", "Костёр"),
+            (BUILD_BED, BuildType.Bed, "Build", "Bed", "Кровать"),
+            (BUILD_TABLE, BuildType.Table, "Build", "Table", "Стол"),
+            (BUILD_CHAIR, BuildType.Chair, "Build", "Chair", "Стул"),
+            (BUILD_WARDROBE, BuildType.Wardrobe, "Build", "Wardrobe", "Шкаф"),
+            (BUILD_CHEST, BuildType.Chest, "Build", "Chest", "Сундук")
         };
 
         static readonly (string en, string ru)[] Materials = { ("Wooden", "дерево"), ("Stone", "камень"), ("Metal", "железо") };
 
         static readonly Dictionary<ItemType, RecipeDemand> Stations = new Dictionary<ItemType, RecipeDemand>
         {
-            { ItemType.BUILD_WORKBENCH, RecipeDemand.Workbench }, { ItemType.BUILD_STOVE, RecipeDemand.Stove }, { ItemType.BUILD_BONFIRE, RecipeDemand.Bonfire }
+            { BUILD_WORKBENCH, RecipeDemand.Workbench }, { BUILD_STOVE, RecipeDemand.Stove }, { BUILD_BONFIRE, RecipeDemand.Bonfire }
         };
 
         /// <summary>
@@ -85,45 +86,41 @@ namespace Survival.Example
         /// </summary>
         static readonly (ItemType seeds, ItemType plant, ItemType fruit)[] Plants =
         {
-            (ItemType.RES_SEEDS_MELON, ItemType.PLANT_MELON, ItemType.FOOD_MELON),
-            (ItemType.RES_SEEDS_BANANA, ItemType.PLANT_BANANA, ItemType.FOOD_BANANA),
-            (ItemType.RES_SEEDS_POTATO, ItemType.PLANT_POTATO, ItemType.FOOD_POTATO)
+            (RES_SEEDS_MELON, PLANT_MELON, FOOD_MELON),
+            (RES_SEEDS_BANANA, PLANT_BANANA, FOOD_BANANA),
+            (RES_SEEDS_POTATO, PLANT_POTATO, FOOD_POTATO)
         };
 
         static List<Recipe> Recipes()
         {
-            RecipeDemand no = RecipeDemand.None, wb = RecipeDemand.Workbench, st = RecipeDemand.Stove, fire = RecipeDemand.Bonfire;
-            ItemType wood = ItemType.RES_WOOD, rock = ItemType.RES_ROCK, board = ItemType.RES_WOOD_BOARD, bar = ItemType.RES_METAL_BAR;
+            RecipeType tool = RecipeType.Tool, build = RecipeType.Build, items = RecipeType.Items, food = RecipeType.Food;
+            RecipeDemand no = RecipeDemand.None, wb = RecipeDemand.Workbench, stove = RecipeDemand.Stove, fire = RecipeDemand.Bonfire;
             return new List<Recipe>
             {
-                R(RecipeType.Tool, ItemType.TOOL_AXE_STONE, no, TaskType.Null, (wood, 2), (rock, 2)),
-                R(RecipeType.Tool, ItemType.TOOL_PICK_WOOD, no, TaskType.Null, (wood, 3)),
-                R(RecipeType.Tool, ItemType.TOOL_SPEAR_WOOD, no, TaskType.Null, (wood, 2)),
-                R(RecipeType.Tool, ItemType.TOOL_HUMMER, no, TaskType.Null, (wood, 2), (rock, 1)),
-                R(RecipeType.Tool, ItemType.TOOL_ROD, no, TaskType.Craft_rod, (wood, 3)),
-                R(RecipeType.Tool, ItemType.TOOL_BOW, wb, TaskType.Craft_bow, (wood, 3)),
-                R(RecipeType.Tool, ItemType.TOOL_TORCH, no, TaskType.Craft_torch, (wood, 1)),
-                R(RecipeType.Tool, ItemType.TOOL_PICK_METAL, wb, TaskType.Craft_pick_metal, (bar, 2), (wood, 1)),
-                R(RecipeType.Tool, ItemType.TOOL_AXE_METAL, wb, TaskType.Craft_axe_metal, (bar, 2), (wood, 1)),
-                R(RecipeType.Tool, ItemType.TOOL_SPEAR_METAL, wb, TaskType.Craft_spear_metal, (bar, 1), (wood, 2)),
-                R(RecipeType.Build, ItemType.BUILD_CUBE_WOOD, no, TaskType.Null, (wood, 2)),
-                R(RecipeType.Build, ItemType.BUILD_WALL_WOOD, no, TaskType.Null, (wood, 3)),
-                R(RecipeType.Build, ItemType.BUILD_WALL_D_WOOD, no, TaskType.Null, (wood, 4)),
-                R(RecipeType.Build, ItemType.BUILD_PLATFORM_WOOD, no, TaskType.Null, (wood, 3)),
-                R(RecipeType.Build, ItemType.BUILD_CHEST, wb, TaskType.Null, (board, 4)),
-                R(RecipeType.Build, ItemType.BUILD_GARDEN, no, TaskType.Null, (wood, 3), (rock, 1)),
-                R(RecipeType.Build, ItemType.BUILD_WORKBENCH, no, TaskType.Null, (wood, 4)),
-                R(RecipeType.Build, ItemType.BUILD_BONFIRE, no, TaskType.Null, (wood, 2), (rock, 2)),
-                R(RecipeType.Build, ItemType.BUILD_STOVE, wb, TaskType.Null, (rock, 6)),
-                R(RecipeType.Build, ItemType.BUILD_BED, wb, TaskType.Null, (board, 4), (wood, 2)),
-                R(RecipeType.Items, ItemType.RES_WOOD_BOARD, no, TaskType.Craft_board, (wood, 1)),
-                R(RecipeType.Items, ItemType.RES_ARROW, no, TaskType.Craft_arrow, (wood, 1), (rock, 1)),
-                R(RecipeType.Items, ItemType.RES_METAL_BAR, st, TaskType.Null, (ItemType.RES_ORE_METAL, 2)),
-                R(RecipeType.Items, ItemType.RES_POT, st, TaskType.Null, (bar, 1)),
-                R(RecipeType.Food, ItemType.FOOD_MEAT_COOKED, fire, TaskType.Null, (ItemType.FOOD_MEAT, 1)),
-                R(RecipeType.Food, ItemType.FOOD_FISH_COOKED, fire, TaskType.Null, (ItemType.FOOD_FISH, 1)),
-                R(RecipeType.Food, ItemType.FOOD_POTATO_COOKED, fire, TaskType.Null, (ItemType.FOOD_POTATO, 1)),
-                R(RecipeType.Food, ItemType.FOOD_SOUP_FISH, st, TaskType.Craft_soup, (ItemType.FOOD_FISH, 1), (ItemType.RES_POT, 1))
+                R(tool, TOOL_AXE_STONE, no, TaskType.Null, (RES_WOOD, 2), (RES_ROCK, 2)),
+                R(tool, TOOL_PICK_WOOD, no, TaskType.Null, (RES_WOOD, 3)),
+                R(tool, TOOL_ROD, no, TaskType.Craft_rod, (RES_WOOD, 3)),
+                R(tool, TOOL_BOW, wb, TaskType.Craft_bow, (RES_WOOD, 3)),
+                R(tool, TOOL_TORCH, no, TaskType.Craft_torch, (RES_WOOD, 1)),
+                R(tool, TOOL_PICK_METAL, wb, TaskType.Craft_pick_metal, (RES_METAL_BAR, 2), (RES_WOOD, 1)),
+                R(tool, TOOL_AXE_METAL, wb, TaskType.Craft_axe_metal, (RES_METAL_BAR, 2), (RES_WOOD, 1)),
+                R(tool, TOOL_SPEAR_METAL, wb, TaskType.Craft_spear_metal, (RES_METAL_BAR, 1), (RES_WOOD, 2)),
+                R(build, BUILD_CUBE_WOOD, no, TaskType.Null, (RES_WOOD, 2)),
+                R(build, BUILD_WALL_WOOD, no, TaskType.Null, (RES_WOOD, 3)),
+                R(build, BUILD_WALL_D_WOOD, no, TaskType.Null, (RES_WOOD, 4)),
+                R(build, BUILD_PLATFORM_WOOD, no, TaskType.Null, (RES_WOOD, 3)),
+                R(build, BUILD_CHEST, wb, TaskType.Null, (RES_WOOD_BOARD, 4)),
+                R(build, BUILD_GARDEN, no, TaskType.Null, (RES_WOOD, 3), (RES_ROCK, 1)),
+                R(build, BUILD_WORKBENCH, no, TaskType.Null, (RES_WOOD, 4)),
+                R(build, BUILD_BONFIRE, no, TaskType.Null, (RES_WOOD, 2), (RES_ROCK, 2)),
+                R(build, BUILD_STOVE, wb, TaskType.Null, (RES_ROCK, 6)),
+                R(items, RES_WOOD_BOARD, no, TaskType.Craft_board, (RES_WOOD, 1)),
+                R(items, RES_ARROW, no, TaskType.Craft_arrow, (RES_WOOD, 1), (RES_ROCK, 1)),
+                R(items, RES_METAL_BAR, stove, TaskType.Null, (RES_ORE_METAL, 2)),
+                R(items, RES_POT, stove, TaskType.Null, (RES_METAL_BAR, 1)),
+                R(food, FOOD_MEAT_COOKED, fire, TaskType.Null, (FOOD_MEAT, 1)),
+                R(food, FOOD_FISH_COOKED, fire, TaskType.Null, (FOOD_FISH, 1)),
+                R(food, FOOD_SOUP_FISH, stove, TaskType.Craft_soup, (FOOD_FISH, 1), (RES_POT, 1))
             };
         }
 
@@ -144,14 +141,14 @@ namespace Survival.Example
         {
             return new List<Task>
             {
-                MakeTask(parent, true, "Chop 3 trees", "Сруби 3 дерева", 20, TaskType.Mine_wood, 3, (ItemType.RES_WOOD_BOARD, 2)),
-                MakeTask(parent, true, "Walk 50 m", "Пройди 50 м", 10, TaskType.Move_walk, 50, (ItemType.FOOD_WATER, 1)),
-                MakeTask(parent, true, "Mine 4 stones", "Добудь 4 камня", 10, TaskType.Mine_stone, 4),
-                MakeTask(parent, false, "Catch a fish", "Поймай рыбу", 30, TaskType.Get_fish, 1, (ItemType.FOOD_SOUP_FISH, 1), (ItemType.RES_ARROW, 5)),
+                MakeTask(parent, true, "Chop 3 trees", "Сруби 3 дерева", 20, TaskType.Mine_wood, 3, (RES_WOOD_BOARD, 2)),
+                MakeTask(parent, true, "Walk 50 m", "Пройди 50 м", 10, TaskType.Move_walk, 50, (FOOD_WATER, 1)),
+                MakeTask(parent, true, "Mine 2 stones", "Добудь 2 камня", 10, TaskType.Mine_stone, 2),
+                MakeTask(parent, false, "Catch a fish", "Поймай рыбу", 30, TaskType.Get_fish, 1, (FOOD_SOUP_FISH, 1), (RES_ARROW, 5)),
                 MakeTask(parent, false, "Swim 30 m", "Проплыви 30 м", 15, TaskType.Move_swim, 30),
-                MakeTask(parent, false, "Hunt", "Охота", 20, TaskType.Get_meat, 1, (ItemType.FOOD_MEAT_COOKED, 1)),
+                MakeTask(parent, false, "Hunt", "Охота", 20, TaskType.Get_meat, 1, (FOOD_MEAT_COOKED, 1)),
                 MakeTask(parent, false, "Plant seeds", "Посади семена", 10, TaskType.Use_seeds, 1),
-                MakeTask(parent, false, "Make boards", "Сделай доски", 10, TaskType.Craft_board, 2, (ItemType.RES_WOOD, 3))
+                MakeTask(parent, false, "Make boards", "Сделай доски", 10, TaskType.Craft_board, 2, (RES_WOOD, 3))
             };
         }
 
@@ -162,26 +159,22 @@ namespace Survival.Example
             task.lname = new List<string> { en, ru };
             task.taskList = new List<Tasks> { new Tasks { taskType = type, needed_value = needed } };
             task.rewardExp = exp;
-            task.rewardItems = new List<TaskReward>();
-            foreach (var (item, count) in rewards)
-            {
-                task.rewardItems.Add(new TaskReward { itemType = item, count = count });
-            }
+            task.rewardItems = new List<TaskReward>(Rewards(rewards));
             return task;
         }
 
         static readonly (ItemType, int)[][] Merches =
         {
-            new[] { (ItemType.RES_WOOD, 10), (ItemType.RES_ROCK, 10) },
-            new[] { (ItemType.FOOD_MEAT_COOKED, 3), (ItemType.FOOD_WATER, 2) },
-            new[] { (ItemType.RES_ARROW, 20), (ItemType.RES_WOOD_BOARD, 5) },
-            new[] { (ItemType.FOOD_MEDKIT, 2), (ItemType.RES_METAL_BAR, 5) }
+            new[] { (RES_WOOD, 10), (RES_ROCK, 10) },
+            new[] { (FOOD_MEAT_COOKED, 3), (FOOD_WATER, 2) },
+            new[] { (RES_ARROW, 20), (RES_WOOD_BOARD, 5) },
+            new[] { (FOOD_MEDKIT, 2), (RES_METAL_BAR, 5) }
         };
 
         static readonly (ItemType, int)[][] StarterPacks =
         {
-            new[] { (ItemType.TOOL_AXE_METAL, 1), (ItemType.TOOL_PICK_METAL, 1), (ItemType.RES_WOOD, 20) },
-            new[] { (ItemType.BUILD_CUBE_WOOD, 10), (ItemType.BUILD_CHEST, 1), (ItemType.OTHER_MAP, 1) }
+            new[] { (TOOL_AXE_METAL, 1), (TOOL_PICK_METAL, 1), (RES_WOOD, 20) },
+            new[] { (BUILD_CUBE_WOOD, 10), (BUILD_CHEST, 1), (OTHER_MAP, 1) }
         };
 
         static List<Merchandise> Packs(Transform parent, (ItemType, int)[][] packs)
@@ -201,14 +194,17 @@ namespace Survival.Example
             return list;
         }
 
-        static TaskReward[] LoadTypes()
+        /// <summary>
+        /// What a supply drop may hold.
+        /// </summary>
+        static readonly (ItemType, int)[] Loads =
         {
-            return new[]
-            {
-                new TaskReward { itemType = ItemType.RES_WOOD, count = 10 }, new TaskReward { itemType = ItemType.RES_ROCK, count = 10 },
-                new TaskReward { itemType = ItemType.FOOD_MEAT_COOKED, count = 2 }, new TaskReward { itemType = ItemType.RES_ARROW, count = 10 },
-                new TaskReward { itemType = ItemType.FOOD_MEDKIT, count = 1 }, new TaskReward { itemType = ItemType.RES_METAL_BAR, count = 3 }
-            };
+            (RES_WOOD, 10), (RES_ROCK, 10), (FOOD_MEAT_COOKED, 2), (RES_ARROW, 10), (FOOD_MEDKIT, 1), (RES_METAL_BAR, 3)
+        };
+
+        static TaskReward[] Rewards((ItemType, int)[] items)
+        {
+            return Many(items.Length, i => new TaskReward { itemType = items[i].Item1, count = items[i].Item2 });
         }
 
         #region Prefabs
@@ -225,8 +221,8 @@ namespace Survival.Example
                 string n = type.ToString();
                 items.itemInfo.Add(Info(type, en, ru, n.StartsWith("TOOL_") ? ItemCategory.TOOL
                     : n.StartsWith("RES_SEEDS_") ? ItemCategory.SEEDS : n.StartsWith("RES_") ? ItemCategory.RESOURCE
-                    : type == ItemType.FOOD_MEDKIT ? ItemCategory.HP : n.StartsWith("FOOD_") ? ItemCategory.FOOD : ItemCategory.OTHER));
-                if (n.StartsWith("FOOD_") || (n.StartsWith("RES_") && !n.StartsWith("RES_SEEDS_") && type != ItemType.RES_ROCK) || type == ItemType.OTHER_MAP)
+                    : type == FOOD_MEDKIT ? ItemCategory.HP : n.StartsWith("FOOD_") ? ItemCategory.FOOD : ItemCategory.OTHER));
+                if (n.StartsWith("FOOD_") || (n.StartsWith("RES_") && !n.StartsWith("RES_SEEDS_") && type != RES_ROCK) || type == OTHER_MAP)
                 {
                     prefab[type] = Loot(Prefab(n), type, 1);
                 }
@@ -241,13 +237,13 @@ namespace Survival.Example
                         : Info(type, en, ru, ItemCategory.BUILD);
                     info.buildType = build;
                     items.itemInfo.Add(info);
-                    prefab[type] = type == ItemType.BUILD_BED ? Bed(Prefab("Bed")) : MakeBuild(Prefab(type.ToString()), type, tag);
+                    prefab[type] = type == BUILD_BED ? Bed(Prefab("Bed")) : MakeBuild(Prefab(type.ToString()), type, tag);
                 }
             }
-            prefab[ItemType.RES_ROCK] = Rock(Prefab("Rock"));
-            prefab[ItemType.OTHER_BOAT] = Boat(Prefab("Boat"));
-            prefab[ItemType.TOOL_TORCH] = Prefab("PlacedTorch");
-            prefab[ItemType.TOOL_TORCH].AddComponent<Light>();
+            prefab[RES_ROCK] = Rock(Prefab("Rock"));
+            prefab[OTHER_BOAT] = Boat(Prefab("Boat"));
+            prefab[TOOL_TORCH] = Prefab("PlacedTorch");
+            prefab[TOOL_TORCH].AddComponent<Light>();
             foreach (var (seeds, plant, fruit) in Plants)
             {
                 prefab[seeds] = prefab[plant] = MakePlant(plant, prefab[fruit]);
@@ -271,12 +267,7 @@ namespace Survival.Example
             mobs.birdPrefab = Prefab("Bird").AddComponent<Bird>();
             mobs.birdPrefab.anim = mobs.birdPrefab.gameObject.AddComponent<Animation>();
             mobs.mobInfo.Add(new MobInfo { name = "Bird", mobType = MobType.Bird, prefab = mobs.birdPrefab.gameObject });
-            mobs.snake_materials = new Material[5];
-            for (int i = 0; i < 5; i++)
-            {
-                mobs.snake_materials[i] = new Material();
-                mobs.snake_materials[i].name = "snake" + i;
-            }
+            mobs.snake_materials = Many(5, i => new Material { name = "snake" + i });
             mobs.mobs_respawn_x0 = -40;
             mobs.mobs_respawn_x1 = -10;
             mobs.mobs_respawn_z0 = -40;
@@ -314,22 +305,25 @@ namespace Survival.Example
             };
         }
 
-        static T Resource<T>(GameObject go, ItemType type, int count) where T : Item
+        /// <summary>
+        /// A world item with a box of the given size on a layer; breakable ones lose hp to tools.
+        /// </summary>
+        static T AddItem<T>(GameObject go, int layer, float size, ItemType type, int count, float maxHp, bool breakable) where T : Item
         {
+            go.layer = layer;
+            Box(go, Vector3.zero, Vector3.one * size);
             T item = go.AddComponent<T>();
             item.itemType = type;
             item.count = count;
-            item.maxHp = 3;
-            item.canReceiveDamage = true;
+            item.maxHp = maxHp;
+            item.canReceiveDamage = breakable;
             return item;
         }
 
         static GameObject Rock(GameObject go)
         {
-            go.layer = 9;
             go.tag = "Ore";
-            Box(go, Vector3.zero, Vector3.one);
-            Resource<Item>(go, ItemType.RES_ROCK, 2);
+            AddItem<Item>(go, 9, 1, RES_ROCK, 2, 3, true);
             return go;
         }
 
@@ -338,38 +332,20 @@ namespace Survival.Example
         /// </summary>
         static GameObject Loot(GameObject go, ItemType type, int count)
         {
-            go.layer = 9;
-            Box(go, Vector3.zero, Vector3.one * 0.5f);
-            Item item = go.AddComponent<Item>();
-            item.itemType = type;
-            item.count = count;
-            item.maxHp = 1;
-            item.canReceiveDamage = false;
-            go.AddComponent<LootItem>();
+            AddItem<Item>(go, 9, 0.5f, type, count, 1, false).gameObject.AddComponent<LootItem>();
             return go;
         }
 
         static GameObject Bed(GameObject go)
         {
-            go.layer = 9;
-            Box(go, Vector3.zero, Vector3.one);
-            Item item = go.AddComponent<Item>();
-            item.itemType = ItemType.BUILD_BED;
-            item.count = 1;
-            item.maxHp = 1;
-            go.AddComponent<Bed>();
+            AddItem<Item>(go, 9, 1, BUILD_BED, 1, 1, false).gameObject.AddComponent<Bed>();
             return go;
         }
 
         static GameObject Boat(GameObject go)
         {
-            go.layer = 9;
-            Box(go, Vector3.zero, new Vector3(1.5f, 1, 3));
-            Item item = go.AddComponent<Item>();
-            item.itemType = ItemType.OTHER_BOAT;
-            item.count = 1;
-            item.maxHp = 1;
-            go.AddComponent<Boat>();
+            AddItem<Item>(go, 9, 1, OTHER_BOAT, 1, 1, false).gameObject.AddComponent<Boat>();
+            go.GetComponent<Collider>().size = new Vector3(1.5f, 1, 3);
             go.AddComponent<Rigidbody>().isKinematic = true;
             return go;
         }
@@ -379,27 +355,25 @@ namespace Survival.Example
         /// </summary>
         static GameObject MakeBuild(GameObject go, ItemType type, string tag = "Build")
         {
-            go.layer = 10;
             go.tag = tag;
-            Box(go, Vector3.zero, Vector3.one);
-            if (type == ItemType.BUILD_CHEST)
+            if (type == BUILD_CHEST || type == BUILD_GARDEN)
             {
-                go.AddComponent<Chest>().maxHp = 2;
+                go.layer = 10;
+                Box(go, Vector3.zero, Vector3.one);
+                if (type == BUILD_CHEST)
+                {
+                    go.AddComponent<Chest>().maxHp = 2;
+                }
+                else
+                {
+                    GardenBed bed = go.AddComponent<GardenBed>();
+                    bed.hp = 2;
+                    bed.sprite = Spr("garden");
+                }
                 return go;
             }
-            if (type == ItemType.BUILD_GARDEN)
-            {
-                GardenBed bed = go.AddComponent<GardenBed>();
-                bed.hp = 2;
-                bed.sprite = Spr("garden");
-                return go;
-            }
-            Item item = go.AddComponent<Item>();
-            item.itemType = type;
-            item.count = 1;
-            item.maxHp = 2;
-            item.canReceiveDamage = true;
-            if (type == ItemType.BUILD_WALL_D_WOOD)
+            AddItem<Item>(go, 10, 1, type, 1, 2, true);
+            if (type == BUILD_WALL_D_WOOD)
             {
                 GameObject door = Obj("Door", go.transform, new Vector3(0, 0.5f, 0), 12);
                 Box(door, Vector3.zero, new Vector3(3, 2, 3), true);

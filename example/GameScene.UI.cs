@@ -66,15 +66,25 @@ namespace Survival.Example
         }
 
         /// <summary>
-        /// A cell button holding an icon, a selection accent (hidden) and a count.
+        /// Cell buttons named NAME 0.., each holding an icon, a selection accent (hidden) and a count.
         /// </summary>
-        static GameObject Cell(string name, Transform parent, System.Action click, out Image icon, out Image accent, out Text count)
+        static GameObject[] Cells(string name, int count, Transform parent, System.Action<int> click, out Image[] icons, out Image[] accents, out Text[] counts)
         {
-            Transform cell = Btn(name, parent, click).transform;
-            icon = Img("Icon", cell);
-            accent = Img("Accent", cell, false);
-            count = Txt("Count", cell);
-            return cell.gameObject;
+            GameObject[] cells = Many(count, i => Btn(name + " " + i, parent, () => click(i)).gameObject);
+            icons = Many(count, i => Img("Icon", cells[i].transform));
+            accents = Many(count, i => Img("Accent", cells[i].transform, false));
+            counts = Many(count, i => Txt("Count", cells[i].transform));
+            return cells;
+        }
+
+        static T[] Many<T>(int count, System.Func<int, T> make)
+        {
+            T[] array = new T[count];
+            for (int i = 0; i < count; i++)
+            {
+                array[i] = make(i);
+            }
+            return array;
         }
 
         /// <summary>
@@ -101,12 +111,7 @@ namespace Survival.Example
 
         static Sprite[] Sprites(string name, int count)
         {
-            Sprite[] sprites = new Sprite[count];
-            for (int i = 0; i < count; i++)
-            {
-                sprites[i] = Spr(name + i);
-            }
-            return sprites;
+            return Many(count, i => Spr(name + i));
         }
         #endregion
 
@@ -224,13 +229,11 @@ namespace Survival.Example
                 { "Hold attack to chop trees and break rocks", "Держите атаку, чтобы рубить деревья и бить камни" },
                 { "Craft tools and build a shelter", "Создавайте инструменты и стройте убежище" }
             };
-            g.tutorials = new List<GameObject>();
+            g.tutorials = new List<GameObject>(Many(3, i => Go("Page " + i, tutorial, false)));
             for (int i = 0; i < 3; i++)
             {
-                GameObject page = Go("Page " + i, tutorial, false);
-                TweenUI hint = Tr(Txt("Hint", page.transform), pages[i, 0], pages[i, 1]).gameObject.AddComponent<TweenUI>();
-                page.AddComponent<CanvasTween>().tween_list = new List<TweenUI> { hint };
-                g.tutorials.Add(page);
+                TweenUI hint = Tr(Txt("Hint", g.tutorials[i].transform), pages[i, 0], pages[i, 1]).gameObject.AddComponent<TweenUI>();
+                g.tutorials[i].AddComponent<CanvasTween>().tween_list = new List<TweenUI> { hint };
             }
             Btn("NextTutorial", tutorial, g.NextTutorial);
             Btn("SkipTutorial", tutorial, g.SkipTutorial);
@@ -268,13 +271,8 @@ namespace Survival.Example
             GameObject panel = Prefab("TaskPanel");
             TaskPanel p = g.taskPanel_prefab = panel.AddComponent<TaskPanel>();
             p.description = Txt("description", panel.transform);
-            p.rewardImage = new Image[3];
-            p.rewardText = new Text[3];
-            for (int i = 0; i < 3; i++)
-            {
-                p.rewardImage[i] = Img("rewardImage " + i, panel.transform);
-                p.rewardText[i] = Txt("rewardText", p.rewardImage[i].transform);
-            }
+            p.rewardImage = Many(3, i => Img("rewardImage " + i, panel.transform));
+            p.rewardText = Many(3, i => Txt("rewardText", p.rewardImage[i].transform));
             p.isCompleImage = Img("isCompleImage", panel.transform);
         }
 
@@ -282,14 +280,7 @@ namespace Survival.Example
         {
             Transform inv = Screen("inv_canvas", "Inventory", "Инвентарь", out g.inv_canvas);
             g.inv_scroll_content = Rect("inv_scroll_content", inv);
-            g.inv_icons = new Image[28];
-            g.inv_accent = new Image[28];
-            g.inv_count = new Text[28];
-            for (int i = 0; i < 28; i++)
-            {
-                int k = i;
-                Cell("B_cell " + i, g.inv_scroll_content, () => g.B_cell(k), out g.inv_icons[i], out g.inv_accent[i], out g.inv_count[i]);
-            }
+            Cells("B_cell", 28, g.inv_scroll_content, g.B_cell, out g.inv_icons, out g.inv_accent, out g.inv_count);
             g.inv_hp_bar = Img("inv_hp_bar", inv);
             g.inv_food_bar = Img("inv_food_bar", inv);
             g.inv_exp_bar = Img("inv_exp_bar", inv);
@@ -305,22 +296,8 @@ namespace Survival.Example
 
             Transform chest = Screen("chest_canvas", "Chest", "Сундук", out g.chest_canvas);
             g.chest_content = Rect("chest_content", chest);
-            g.chest_icons = new Image[9];
-            g.chest_accent = new Image[9];
-            g.chest_count = new Text[9];
-            for (int i = 0; i < 9; i++)
-            {
-                int k = i;
-                Cell("ChestCell " + i, g.chest_content, () => g.ChestCell(k), out g.chest_icons[i], out g.chest_accent[i], out g.chest_count[i]);
-            }
-            g.chest_inv_icons = new Image[28];
-            g.chest_inv_accent = new Image[28];
-            g.chest_inv_count = new Text[28];
-            for (int i = 0; i < 28; i++)
-            {
-                int k = i;
-                Cell("ChestInvCell " + i, g.chest_content, () => g.ChestInvCell(k), out g.chest_inv_icons[i], out g.chest_inv_accent[i], out g.chest_inv_count[i]);
-            }
+            Cells("ChestCell", 9, g.chest_content, g.ChestCell, out g.chest_icons, out g.chest_accent, out g.chest_count);
+            Cells("ChestInvCell", 28, g.chest_content, g.ChestInvCell, out g.chest_inv_icons, out g.chest_inv_accent, out g.chest_inv_count);
             g.chest_button = Btn("ChestMove", chest, g.ChestMove);
             g.chest_b_right = Spr("chest_right");
             g.chest_b_left = Spr("chest_left");
@@ -330,35 +307,19 @@ namespace Survival.Example
         static void CraftScreen(GUIManager g)
         {
             Transform crf = Screen("crf_canvas", "Craft", "Крафт", out g.crf_canvas);
-            g.crf_categories = new Image[4];
-            for (int i = 0; i < 4; i++)
-            {
-                int k = i;
-                g.crf_categories[i] = Btn("B_Refresh_Craft " + i, crf, () => g.B_Refresh_Craft(k)).image;
-            }
+            g.crf_categories = Many(4, i => Btn("B_Refresh_Craft " + i, crf, () => g.B_Refresh_Craft(i)).image);
             g.crf_cat_sprite = Sprites("craft_tab", 2);
             g.scroll_view = Go("scroll_view", crf).AddComponent<ScrollRect>();
             g.crf_scroll_content = Rect("crf_scroll_content", g.scroll_view.transform);
-            g.crf_cells = new GameObject[32];
-            g.crf_icons = new Image[32];
-            g.crf_accent = new Image[32];
-            g.crf_inv_count = new Text[32];
-            for (int i = 0; i < 32; i++)
-            {
-                int k = i;
-                g.crf_cells[i] = Cell("Craft_Cell " + i, g.crf_scroll_content, () => g.Craft_Cell(k), out g.crf_icons[i], out g.crf_accent[i], out g.crf_inv_count[i]);
-            }
+            g.crf_cells = Cells("Craft_Cell", 32, g.crf_scroll_content, g.Craft_Cell, out g.crf_icons, out g.crf_accent, out g.crf_inv_count);
             g.craftItemImage = Img("craftItemImage", crf);
             g.craftItemText = Txt("craftItemText", crf);
             g.respos1 = Vector3.zero;
             g.respos2 = new[] { new Vector3(-40, 0, 0), new Vector3(40, 0, 0) };
             g.respos3 = new[] { new Vector3(-80, 0, 0), Vector3.zero, new Vector3(80, 0, 0) };
-            for (int i = 0; i < 3; i++)
-            {
-                g.resourceCell[i] = Rect("resourceCell " + i, crf, false);
-                g.resourceImage[i] = Img("resourceImage", g.resourceCell[i]);
-                g.resourceText[i] = Txt("resourceText", g.resourceCell[i]);
-            }
+            g.resourceCell = Many(3, i => Rect("resourceCell " + i, crf, false));
+            g.resourceImage = Many(3, i => Img("resourceImage", g.resourceCell[i]));
+            g.resourceText = Many(3, i => Txt("resourceText", g.resourceCell[i]));
             g.b_craft_item = Btn("CraftItem", crf, g.CraftItem, false);
             g.t_craft_item = Tr(Txt("t_craft_item", g.b_craft_item.transform), "Craft", "Создать");
             g.s_craft_item = Sprites("craft_button", 3);
@@ -376,56 +337,29 @@ namespace Survival.Example
         static void ShopScreens(GUIManager g)
         {
             Transform shop = Screen("shop_canvas", "Shop", "Магазин", out g.shop_canvas);
-            g.shop_count = new Text[4];
-            g.shop_buy = new Image[4];
-            g.shop_buy_text = new Text[4];
-            for (int i = 0; i < 4; i++)
-            {
-                int k = i;
-                g.shop_count[i] = Txt("shop_count " + i, shop);
-                g.shop_buy[i] = Btn("BuyInShop " + i, shop, () => g.BuyInShop(k)).image;
-                g.shop_buy_text[i] = Tr(Txt("shop_buy_text", g.shop_buy[i].transform), "Buy", "Купить");
-            }
+            g.shop_count = Many(4, i => Txt("shop_count " + i, shop));
+            g.shop_buy = Many(4, i => Btn("BuyInShop " + i, shop, () => g.BuyInShop(i)).image);
+            g.shop_buy_text = Many(4, i => Tr(Txt("shop_buy_text", g.shop_buy[i].transform), "Buy", "Купить"));
             g.shop_buy_sprites = Sprites("shop_buy", 2);
             g.tweens_shop = Tweens(shop);
 
             Transform starter = Screen("starterPack_canvas", "Starter packs", "Стартовые наборы", out g.starterPack_canvas);
-            g.t_starter = new Text[2];
-            for (int i = 0; i < 2; i++)
-            {
-                int k = i;
-                g.t_starter[i] = Txt("t_starter " + i, starter);
-                Btn("BuyStarterPack " + i, starter, () => g.BuyStarterPack(k));
-            }
+            g.t_starter = Many(2, i => Txt("t_starter " + i, Btn("BuyStarterPack " + i, starter, () => g.BuyStarterPack(i)).transform));
             g.tweens_starter = Tweens(starter);
 
             Transform load = Screen("load_canvas", "Supply drop", "Груз", out g.load_canvas);
-            g.t_load_count = new Text[3];
-            g.i_load_icon = new Image[3];
-            for (int i = 0; i < 3; i++)
-            {
-                g.i_load_icon[i] = Img("i_load_icon " + i, load);
-                g.t_load_count[i] = Txt("t_load_count", g.i_load_icon[i].transform);
-            }
+            g.i_load_icon = Many(3, i => Img("i_load_icon " + i, load));
+            g.t_load_count = Many(3, i => Txt("t_load_count", g.i_load_icon[i].transform));
             Btn("TakeLoads", load, g.TakeLoads);
             Btn("LoadCanvas", load, g.LoadCanvas);
             g.tweens_load = Tweens(load);
 
             Transform petShop = Screen("petShop_canvas", "Pets", "Питомцы", out g.petShop_canvas);
-            g.pet_image = new Image[4];
-            g.pet_name = new Text[4];
-            g.pet_buy_button = new Button[4];
-            g.pet_buy_text = new Text[4];
-            g.pet_lock_text = new Text[4];
-            for (int i = 0; i < 4; i++)
-            {
-                int k = i;
-                g.pet_image[i] = Img("pet_image " + i, petShop);
-                g.pet_name[i] = Txt("pet_name", g.pet_image[i].transform);
-                g.pet_buy_button[i] = Btn("BuyPet " + i, petShop, () => g.BuyPet(k));
-                g.pet_buy_text[i] = Tr(Txt("pet_buy_text", g.pet_buy_button[i].transform, false), "Free", "Бесплатно");
-                g.pet_lock_text[i] = Tr(Txt("pet_lock_text", g.pet_buy_button[i].transform, false), "Locked", "Закрыто");
-            }
+            g.pet_image = Many(4, i => Img("pet_image " + i, petShop));
+            g.pet_name = Many(4, i => Txt("pet_name", g.pet_image[i].transform));
+            g.pet_buy_button = Many(4, i => Btn("BuyPet " + i, petShop, () => g.BuyPet(i)));
+            g.pet_buy_text = Many(4, i => Tr(Txt("pet_buy_text", g.pet_buy_button[i].transform, false), "Free", "Бесплатно"));
+            g.pet_lock_text = Many(4, i => Tr(Txt("pet_lock_text", g.pet_buy_button[i].transform, false), "Locked", "Закрыто"));
             g.pet_buy_sprites = Sprites("pet_buy", 2);
         }
     }

@@ -1,8 +1,8 @@
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.AI;
 using UnityEngine.UI;
 using UnityStandardAssets.Characters.FirstPerson;
+using static Survival.ItemType;
 
 namespace Survival.Example
 {
@@ -85,16 +85,12 @@ namespace Survival.Example
         }
 
         /// <summary>
-        /// A prefab root (outside the scene) on a layer, with a tag.
+        /// A prefab root: outside the scene, as are the objects parented under it.
         /// </summary>
-        static GameObject Prefab(string name, int layer = 0, string tag = null)
+        static GameObject Prefab(string name, int layer = 0)
         {
             GameObject go = EngineHost.MakePrefab(name);
             go.layer = layer;
-            if (tag != null)
-            {
-                go.tag = tag;
-            }
             return go;
         }
 
@@ -114,9 +110,7 @@ namespace Survival.Example
 
         static Sprite Spr(string name)
         {
-            Sprite s = new Sprite();
-            s.name = name;
-            return s;
+            return new Sprite { name = name };
         }
         #endregion
 
@@ -146,7 +140,7 @@ namespace Survival.Example
             air = Manager<AirplaneManager>();
             air.period = 120;
             air.height = 40;
-            air.loadType = LoadTypes();
+            air.loadType = Rewards(Loads);
 
             WorldManager world = Manager<WorldManager>();
             world.time = new WorldTime { day = 1, hour = 8, minute = 0 };
@@ -191,17 +185,17 @@ namespace Survival.Example
             Transform c = cam.transform;
 
             // Damage to mobs, wood, ore, builds; cooldown; wears out.
-            Weapon<Hand>(c, ItemType.TOOL_HAND, "hand", 1, 0.25f, 0.25f, 0.5f, 0.5f, false);
-            Weapon<Tool>(c, ItemType.TOOL_AXE_STONE, "axe", 2, 1, 0.25f, 1, 0.5f, true);
-            Weapon<Tool>(c, ItemType.TOOL_PICK_WOOD, "pick", 1, 0.25f, 1, 1, 0.5f, true);
-            Weapon<Tool>(c, ItemType.TOOL_SPEAR_WOOD, "spear", 3, 0.25f, 0.25f, 0.5f, 0.5f, true);
-            Weapon<Hummer>(c, ItemType.TOOL_HUMMER, "hammer", 0.5f, 0, 0, 1, 0.6f, false);
-            Bow bow = Weapon<Bow>(c, ItemType.TOOL_BOW, "bow", 0, 0, 0, 0, 1, true);
+            Weapon<Hand>(c, TOOL_HAND, "hand", 1, 0.25f, 0.25f, 0.5f, 0.5f, false);
+            Weapon<Tool>(c, TOOL_AXE_STONE, "axe", 2, 1, 0.25f, 1, 0.5f, true);
+            Weapon<Tool>(c, TOOL_PICK_WOOD, "pick", 1, 0.25f, 1, 1, 0.5f, true);
+            Weapon<Tool>(c, TOOL_SPEAR_WOOD, "spear", 3, 0.25f, 0.25f, 0.5f, 0.5f, true);
+            Weapon<Hummer>(c, TOOL_HUMMER, "hammer", 0.5f, 0, 0, 1, 0.6f, false);
+            Bow bow = Weapon<Bow>(c, TOOL_BOW, "bow", 0, 0, 0, 0, 1, true);
             bow.arrow = weapons.arrow = Obj("HeldArrow", bow.transform, Vector3.zero);
             bow.arrowPrefab = arrowPrefab;
             bow.SpawnPoint = Obj("SpawnPoint", bow.transform, new Vector3(-0.3f, 0.3f, 0.5f)).transform;
-            Weapon<Fishing>(c, ItemType.TOOL_ROD, "rod", 0.5f, 0, 0, 0, 1, true);
-            torch = Weapon<Torch>(c, ItemType.TOOL_TORCH, "torch", 1, 0.25f, 0.25f, 0.5f, 0.5f, true);
+            Weapon<Fishing>(c, TOOL_ROD, "rod", 0.5f, 0, 0, 0, 1, true);
+            torch = Weapon<Torch>(c, TOOL_TORCH, "torch", 1, 0.25f, 0.25f, 0.5f, 0.5f, true);
             torch.aud_torch = torch.gameObject.AddComponent<AudioSource>();
             return player;
         }
@@ -232,16 +226,16 @@ namespace Survival.Example
 
             foreach (Vector3 p in TreePositions)
             {
-                GameObject go = Obj("Tree", null, p, 9, "Wood");
-                Box(go, Vector3.zero, new Vector3(1, 4, 1));
-                resources.trees.Add(Resource<Tree>(go, ItemType.RES_WOOD, 3));
+                Tree tree = AddItem<Tree>(Obj("Tree", null, p, 0, "Wood"), 9, 1, RES_WOOD, 3, 3, true);
+                tree.GetComponent<Collider>().size = new Vector3(1, 4, 1);
+                resources.trees.Add(tree);
             }
             Rock(Obj("Rock", null, RockPos));
-            Loot(Obj("Banana", null, BananaPos), ItemType.FOOD_BANANA, 1);
-            Loot(Obj("Map", null, MapPos), ItemType.OTHER_MAP, 1);
+            Loot(Obj("Banana", null, BananaPos), FOOD_BANANA, 1);
+            Loot(Obj("Map", null, MapPos), OTHER_MAP, 1);
             Bed(Obj("Bed", null, BedPos));
             Boat(Obj("Boat", null, BoatPos));
-            MakeBuild(Obj("Workbench", null, WorkbenchPos), ItemType.BUILD_WORKBENCH);
+            MakeBuild(Obj("Workbench", null, WorkbenchPos), BUILD_WORKBENCH);
 
             Tracker tracker = Obj("Tracker", null, TrackerPos).AddComponent<Tracker>();
             tracker.color = Color.red;

@@ -15,6 +15,7 @@ namespace Survival.Example
     {
         public static void Main(string[] args)
         {
+            CultureInfo.DefaultThreadCurrentCulture = CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
             // The absent menu's continue button sets "m" to 1.
             PlayerPrefs.SetInt("m", System.Array.IndexOf(args, "--continue") >= 0 ? 1 : 0);
             GameScene.Register();
@@ -23,17 +24,21 @@ namespace Survival.Example
             string line;
             while ((line = System.Console.ReadLine()) != null)
             {
-                line = line.Trim();
-                if (line.Length > 0)
-                {
-                    Command(line);
-                }
+                Command(line);
             }
         }
 
-        static void Command(string line)
+        /// <summary>
+        /// Runs one command line (the tests type theirs through here too).
+        /// </summary>
+        public static void Command(string line)
         {
+            line = line.Trim();
             string[] w = line.Split(' ', System.StringSplitOptions.RemoveEmptyEntries);
+            if (w.Length == 0)
+            {
+                return;
+            }
             float[] f = new float[w.Length];
             for (int i = 1; i < w.Length; i++)
             {
@@ -79,7 +84,7 @@ namespace Survival.Example
             }
             catch (System.Exception e)
             {
-                System.Console.WriteLine("error in '" + line + "': " + e);
+                System.Console.Error.WriteLine("error in '" + line + "': " + e);
             }
         }
 
@@ -93,11 +98,17 @@ namespace Survival.Example
             {
                 System.Console.WriteLine("button " + name + " refused (disabled or hidden)");
             }
+            else
+            {
+                // A click is taken during a frame; the rest of that frame runs after it.
+                EngineHost.RunFrame();
+            }
         }
 
         /// <summary>
-        /// Prints the screen: open canvases, the player's bars, the clock, the inventory, the HUD
-        /// elements that come and go, and every visible text by field name.
+        /// Prints the screen: open canvases, the player's bars, the clock and weather, the inventory,
+        /// the HUD elements that come and go, what is within 15 units, every visible text by field
+        /// name, the pop-ups, and the map markers or task panels while those screens are open.
         /// </summary>
         static void Show()
         {
@@ -118,16 +129,21 @@ namespace Survival.Example
             }
             Print("canvases: " + string.Join(", ", list));
             Vector3 pos = p.transform.position;
-            Print(string.Format(CultureInfo.InvariantCulture, "player: hp {0:0.00} satiety {1:0.00} exp {2} level {3} | {4}{10} at ({5:0.0}, {6:0.0}, {7:0.0}) yaw {8:0} | holds {9}",
+            Print(string.Format("player: hp {0:0.00} satiety {1:0.00} exp {2} level {3} | {4}{10} at ({5:0.0}, {6:0.0}, {7:0.0}) yaw {8:0} | holds {9}",
                 p.Hp, p.Satiety, p.Exp, p.Level, p.current_mount != null ? "Riding" : p.playerState.ToString(), pos.x, pos.y, pos.z,
                 p.transform.eulerAngles.y, WeaponManager.Instance.current_weapon.GetItemType(),
                 p.GetComponent<CharacterController>().enabled ? "" : " (can't move)"));
-            Print("clock: " + g.t_time.text + " day " + g.t_day.text + " (time scale " + Time.timeScale.ToString(CultureInfo.InvariantCulture) + ")");
+            Print("clock: " + g.t_time.text + " day " + g.t_day.text + " (time scale " + Time.timeScale + ")");
+            WorldManager w = WorldManager.Instance;
+            Color fog = RenderSettings.fogColor;
+            Print(string.Format("weather: {0}, fog {1:0} colour ({2:0.00}, {3:0.00}, {4:0.00}), light {5:0.00} shadows {6:0.00}{7}",
+                w.weather.weatherType, RenderSettings.fogEndDistance, fog.r, fog.g, fog.b, w.sun.intensity, w.sun.shadowStrength,
+                w.weather.dustSpec.particle.gameObject.activeSelf ? ", dust" : ""));
             list.Clear();
             for (int i = 0; i < Inventory.Instance.items.Count; i++)
             {
                 InventoryCell cell = Inventory.Instance.items[i];
-                list.Add(string.Format(CultureInfo.InvariantCulture, "{0} x{1} ({2:0.00}){3}", cell.itemType, cell.count, cell.uses,
+                list.Add(string.Format("{0} x{1} ({2:0.00}){3}", cell.itemType, cell.count, cell.uses,
                     g.inv_canvas.enabled && g.inv_accent[i].gameObject.activeSelf ? " selected" : ""));
             }
             Print("inventory: " + string.Join(", ", list));
@@ -151,23 +167,40 @@ namespace Survival.Example
             }
             Print("shown: " + string.Join(", ", list));
 
-            Texts(g);
-            Texts(n);
             list.Clear();
-            foreach (Notification note in Object.FindObjectsOfType<Notification>())
+            List<string> notes = new List<string>();
+            foreach (MonoBehaviour b in Object.FindObjectsOfType<MonoBehaviour>())
             {
-                if (note.gameObject.activeInHierarchy)
+                if (b is Notification || b is XpNotification)
                 {
-                    list.Add(note.text.text);
+                    notes.Add(b.GetComponent<Text>() ? b.GetComponent<Text>().text : ((Notification)b).text.text);
+                }
+                float d = Vector3.Distance(b.transform.position, pos);
+                string s = d > 15 ? null : b is Mobs m ? m.GetName() + " " + (m.IsAlive() ? m.mobBeh.ToString() : "dead")
+                    : b is Pet pet ? "pet " + pet.petType : b is Load load ? load._name : b is LootItem ? b.GetComponent<Item>().GetName()
+                    : b is Plant plant ? plant.itemType + " grown " + plant.mesh.transform.localScale.x.ToString("0.00")
+                    : b is Chest chest ? "chest holding " + chest.items.Count : b is Tree ? "tree" : b is Door door ? "door at " + door.rotateObj.localEulerAngles.y.ToString("0") + " deg" : null;
+                if (s != null)
+                {
+                    list.Add(s + " " + d.ToString("0.0") + "m");
                 }
             }
-            foreach (XpNotification xp in Object.FindObjectsOfType<XpNotification>())
+            Print("near: " + string.Join(", ", list));
+            Texts(g);
+            Texts(n);
+            if (notes.Count > 0)
             {
-                list.Add(xp.GetComponent<Text>().text);
+                Print("notes: " + string.Join(" | ", notes));
             }
-            if (list.Count > 0)
+            if (g.map_canvas.enabled)
             {
-                Print("notes: " + string.Join(" | ", list));
+                list.Clear();
+                for (int i = 0; i < g.i_map.transform.childCount; i++)
+                {
+                    Transform marker = g.i_map.transform.GetChild(i);
+                    list.Add(string.Format("{0} ({1:0}, {2:0})", marker.name, marker.localPosition.x, marker.localPosition.y));
+                }
+                Print("map: " + string.Join(", ", list));
             }
             if (g.task_canvas.enabled)
             {
@@ -178,7 +211,7 @@ namespace Survival.Example
                     {
                         if (panel.rewardImage[i].gameObject.activeSelf)
                         {
-                            list.Add((i == 0 ? "exp " : panel.rewardImage[i].sprite.name + " ") + panel.rewardText[i].text);
+                            list.Add(((i == 0 ? "exp " : panel.rewardImage[i].sprite.name + " ") + panel.rewardText[i].text).Trim());
                         }
                     }
                     Print("  task: " + panel.description.text + " [" + string.Join(", ", list) + "] "
@@ -191,7 +224,7 @@ namespace Survival.Example
         {
             if (Visible(image))
             {
-                list.Add(fill == null ? name : name + string.Format(CultureInfo.InvariantCulture, " {0:0.00}", fill.fillAmount));
+                list.Add(fill == null ? name : name + string.Format(" {0:0.00}", fill.fillAmount));
             }
         }
 

@@ -69,7 +69,7 @@ namespace Survival{
 						damagableObject.ReceiveDamage(damage_to_ore);
 					}else if(hit.collider.tag == "Build"){
 						damagableObject.ReceiveDamage(damage_to_builds);
-					}else if(hit.collider.tag == "Wall" || hit.collider.tag == "Platform"){
+					}else if(hit.collider.tag == "Wall" || hit.collider.tag == "Platform" || hit.collider.tag == "Cube"){
 						damagableObject.ReceiveDamage(damage_to_builds);
 					}else if(hit.collider.tag == "Mob"){
 						damagableObject.ReceiveDamage(damage_to_mobs);

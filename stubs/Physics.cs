@@ -207,7 +207,7 @@ namespace UnityEngine
             {
                 if (c.Dead) continue;
                 if (c is Rigidbody rb) rb.Move(dt, solids);
-                else ((NavMeshAgent)c).Move(dt);
+                else ((NavMeshAgent)c).Move(dt, solids);
             }
             Rigidbody[] bodies = new Rigidbody[usable.Count];
             for (int i = 0; i < usable.Count; i++) bodies[i] = usable[i].Body;
@@ -268,12 +268,31 @@ namespace UnityEngine.AI
 
         static Vector3 Flat(Vector3 v) { v.y = 0; return v; }
 
-        internal void Move(float dt)
+        internal void Move(float dt, List<Collider> solids)
         {
-            if (!hasTarget) return;
-            Vector3 d = Flat(target - transform.position);
-            float dist = d.magnitude, step = Math.Min(speed * dt, dist - stoppingDistance);
-            if (step > 0) transform.position += d / dist * step;
+            if (hasTarget)
+            {
+                Vector3 d = Flat(target - transform.position);
+                float dist = d.magnitude, step = Math.Min(speed * dt, dist - stoppingDistance);
+                if (step > 0) transform.position += d / dist * step;
+            }
+            // The navmesh lies on the static colliders: the agent keeps to the top of the one under it
+            // (up to 2.5 units below or above its feet).
+            Vector3 p = transform.position;
+            float top = float.MinValue;
+            foreach (Collider c in solids)
+            {
+                if (c is CharacterController || c.Body != null || c.GetComponentInParent<NavMeshAgent>() != null) continue;
+                Bounds b = c.bounds;
+                Vector3 min = b.min, max = b.max;
+                if (p.x < min.x || p.x > max.x || p.z < min.z || p.z > max.z || max.y > p.y + 2.5f || max.y < p.y - 2.5f) continue;
+                top = Math.Max(top, max.y);
+            }
+            if (top > float.MinValue && top != p.y)
+            {
+                p.y = top;
+                transform.position = p;
+            }
         }
     }
 }
