@@ -24,8 +24,8 @@ namespace Survival
         public float maxHp;
         public List<InventoryCell> items = new List<InventoryCell>();
         int maxSize = 9;
-        // Start is called before the first frame update
-        void Start()
+        // Set in Awake so SetData, called later, can override it.
+        void Awake()
         {
             hp = maxHp;
         }

@@ -1895,11 +1895,11 @@ namespace Survival
                     tp.isCompleImage.sprite = task_notcomplete_sprite;
                 }
 
+                tp.rewardText[0].text = "x" + TaskManager.Instance.taskList[l[i]].rewardExp.ToString();
                 // With no reward items, only the experience reward shows, centered vertically.
                 if (rew==0)
                 {
                     tp.rewardImage[0].rectTransform.localPosition = new Vector3(tp.rewardImage[0].rectTransform.localPosition.x, 0f, 0f);
-                    tp.rewardText[0].text = "x" + TaskManager.Instance.taskList[l[i]].rewardExp.ToString();
                 }
                 // One reward item: experience at +15 and the item at -15.
                 if (rew>0)
