@@ -95,11 +95,13 @@ namespace Survival
     public class CraftStation : MonoBehaviour
     {
         public RecipeDemand recipeDemand;
+        bool playerInside;
 
         void OnTriggerEnter(Collider other)
         {
             if (other.tag == "Player")
             {
+                playerInside = true;
                 GameManager.Instance.player.InterractWithBuild(recipeDemand, true);
             }
         }
@@ -108,6 +110,19 @@ namespace Survival
         {
             if (other.tag == "Player")
             {
+                playerInside = false;
+                GameManager.Instance.player.InterractWithBuild(recipeDemand, false);
+            }
+        }
+
+        /// <summary>
+        /// A station broken with the player beside it gets no exit, so it locks its recipes here.
+        /// </summary>
+        void OnDisable()
+        {
+            if (playerInside)
+            {
+                playerInside = false;
                 GameManager.Instance.player.InterractWithBuild(recipeDemand, false);
             }
         }

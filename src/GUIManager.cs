@@ -1166,6 +1166,7 @@ namespace Survival
             Refresh_Craft(rType);
             crf_index = -1;
             Craft_Refresh_Accent();
+            DisplayCraftInformation();
         }
 
         void Refresh_Craft(RecipeType recipeType)
@@ -1541,6 +1542,7 @@ namespace Survival
             {
                 if (!isIRewTimer)
                 {
+                    crf_rew_timer = 60;
                     StartCoroutine(IRewTimer());
                 }
             }

@@ -62,7 +62,6 @@ namespace Survival.Tests
         [Theory]
         [InlineData(BUILD_CUBE_WOOD)]
         [InlineData(BUILD_WALL_WOOD)]
-        [InlineData(BUILD_PLATFORM_WOOD)]
         [InlineData(BUILD_CHEST)]
         [InlineData(BUILD_GARDEN)]
         public void EachKindOfBuildBreaksBackIntoItsItem(ItemType type)

@@ -52,6 +52,27 @@ namespace Survival.Tests
             Do("press CraftItem", "wait 1.5");
             Assert.Equal(2, Count(RES_METAL_BAR));
             Assert.Equal("Craft(58sec)", Gui.t_craft_item.text);
+            // One ad craft comes back a minute after the last, the other a minute after that.
+            Do("wait 60");
+            Assert.Equal("Craft(1)", Gui.t_craft_item.text);
+        }
+
+        [Fact]
+        public void ChangingTabDropsTheChosenRecipe()
+        {
+            Do("press B_Craft_Canv", "press Craft_Cell 0", "press B_Refresh_Craft 3");
+            Assert.False(Press("CraftItem"));
+        }
+
+        [Fact]
+        public void BreakingTheWorkbenchBesideThePlayerLocksItsRecipes()
+        {
+            Stand(10, 0, 0, 0);
+            GameObject bench = Place(BUILD_WORKBENCH, new Vector3(10, 15.5f, 2.5f));
+            Do("wait 0.1");
+            bench.GetComponent<Item>().ReceiveDamage(100);
+            Do("wait 0.1", "press B_Craft_Canv", "press Craft_Cell 3");
+            Assert.True(Gui.t_crf_bench.enabled);
         }
     }
 }

@@ -81,7 +81,7 @@ namespace Survival.Tests
             Assert.Contains("+ 1 xp", All<XpNotification>().Select(n => n.GetComponent<UnityEngine.UI.Text>().text));
             Assert.Equal(1, Player.Exp);
             Assert.Equal(1, TaskValue(TaskType.Mine_wood));
-            Assert.Equal(1 - 3 * 0.04f, Inventory.Instance.GetItemHp(TOOL_AXE_STONE), 3);
+            Assert.Equal(1 - 3 * 0.04f, Gui.tool_hp_feel.fillAmount, 3);
         }
 
         [Fact]
@@ -255,7 +255,7 @@ namespace Survival.Tests
         }
 
         [Fact]
-        public void BoatIsBoardedSteeredAndLeftWithTheActionButton()
+        public void BoatIsBoardedDrivenTurnedAndLeftWithTheActionButton()
         {
             Do("press SkipTutorial", "turn 90 0", "move 0 1 6.3");
             Face(31.5f, 0, GameScene.BoatPos);
@@ -265,6 +265,8 @@ namespace Survival.Tests
             Assert.NotNull(Player.current_mount);
             Assert.InRange(Player.transform.position.z, 15, 25);
             Assert.InRange(TaskValue(TaskType.Move_swim), 12, 30);
+            Do("move 1 0 0.9");
+            Assert.Equal(90, ((Boat)Player.current_mount).transform.eulerAngles.y, 1);
             Do("press ItemDoAction");
             Assert.Null(Player.current_mount);
             Assert.Null(Player.transform.parent);

@@ -5,8 +5,9 @@ using UnityEngine;
 namespace Survival.Tests
 {
     /// <summary>
-    /// The player's moves that several tests share: tutorial skipped (unless said), using an inventory cell,
-    /// looking at a point, and a placed object where building it would repeat the build test.
+    /// The player's moves that several tests share: tutorial skipped (unless said), using an
+    /// inventory cell, looking at a point, and a placed object where building it would repeat the
+    /// build test.
     /// </summary>
     public abstract class PlayTest : GameTest
     {
