@@ -61,17 +61,22 @@ namespace Survival.Example
             Button button = image.gameObject.AddComponent<Button>();
             button.image = image;
             button.onClick.AddListener(() => click());
-            Buttons[name] = button;
+            if (!Buttons.ContainsKey(name))
+            {
+                Buttons[name] = new List<Button>();
+            }
+            Buttons[name].Add(button);
             return button;
         }
 
         /// <summary>
-        /// Cell buttons named NAME 0.., each holding an icon, a selection accent (hidden) and a count.
+        /// Cells, each holding an icon, a selection accent (hidden) and a count. The button, named
+        /// NAME 0.., sits on the icon, which the code hides on an empty cell.
         /// </summary>
         static GameObject[] Cells(string name, int count, Transform parent, System.Action<int> click, out Image[] icons, out Image[] accents, out Text[] counts)
         {
-            GameObject[] cells = Many(count, i => Btn(name + " " + i, parent, () => click(i)).gameObject);
-            icons = Many(count, i => Img("Icon", cells[i].transform));
+            GameObject[] cells = Many(count, i => Go("Cell " + i, parent));
+            icons = Many(count, i => Btn(name + " " + i, cells[i].transform, () => click(i)).image);
             accents = Many(count, i => Img("Accent", cells[i].transform, false));
             counts = Many(count, i => Txt("Count", cells[i].transform));
             return cells;
@@ -212,12 +217,15 @@ namespace Survival.Example
             Btn("Save", pause, g.Save);
             Btn("Restart", pause, g.Restart);
             Btn("MainMenu", pause, g.MainMenu);
+            Btn("Pause", pause, g.Pause);
             g.tweens_pause = Tweens(pause);
 
             Transform lose = Screen("lose_canvas", "You died", "Вы погибли", out g.lose_canvas);
             Tr(Txt("DaysLabel", lose), "Days survived", "Дней прожито");
             g.daysSurvive_text = Txt("daysSurvive_text", lose);
             Btn("RewardContinue", lose, g.RewardContinue);
+            Btn("Restart", lose, g.Restart);
+            Btn("MainMenu", lose, g.MainMenu);
             g.tweens_lose = Tweens(lose);
 
             Screen("loading_canvas", "Loading...", "Загрузка...", out g.loading_canvas);
@@ -249,12 +257,14 @@ namespace Survival.Example
             g.i_map = Img("i_map", map);
             g.i_player = Img("i_player", g.i_map.transform);
             g.i_tracker = Img("i_tracker", g.i_map.transform);
+            Btn("B_Map_Canv", map, g.B_Map_Canv);
             g.tweens_map = Tweens(map);
 
             Transform ads = Screen("adsCanvas", "Ads", "Реклама", out g.adsCanvas);
             g.adsText = Txt("adsText", ads);
             g.adTimeText = Txt("adTimeText", ads);
             g.rewardTimeText = Txt("rewardTimeText", ads);
+            Btn("AdsCanvas ads", ads, () => g.AdsCanvas("ads"));
 
             Transform tasks = Screen("task_canvas", "Tasks", "Задания", out g.task_canvas);
             g.b_daily_im = Btn("TaskDaily True", tasks, () => g.TaskDaily(true)).image;
@@ -266,6 +276,7 @@ namespace Survival.Example
             g.task_content = Rect("task_content", tasks);
             g.task_content_anchor = Rect("task_content_anchor", g.task_content);
             g.current_tasks = new List<TaskPanel>();
+            Btn("TaskCanvas", tasks, g.TaskCanvas);
             g.tweens_tasks = Tweens(tasks);
 
             GameObject panel = Prefab("TaskPanel");
@@ -292,6 +303,7 @@ namespace Survival.Example
             g.use_desactive = Spr("use_inactive");
             Btn("B_delete", inv, g.B_delete);
             Btn("SetHand", inv, g.SetHand);
+            Btn("B_Inventory", inv, g.B_Inventory);
             g.tweens_inventory = Tweens(inv);
 
             Transform chest = Screen("chest_canvas", "Chest", "Сундук", out g.chest_canvas);
@@ -331,6 +343,7 @@ namespace Survival.Example
             g.t_crf_fire = Tr(Txt("t_crf_fire", crf, false), "Needs a bonfire nearby", "Нужен костёр рядом");
             g.t_crf_stove = Tr(Txt("t_crf_stove", crf, false), "Needs a stove nearby", "Нужна печь рядом");
             g.t_crf_space_inv = Tr(Txt("t_crf_space_inv", crf, false), "Inventory is full", "Инвентарь полон");
+            Btn("B_Craft_Canv", crf, g.B_Craft_Canv);
             g.tweens_craft = Tweens(crf);
         }
 
@@ -341,10 +354,12 @@ namespace Survival.Example
             g.shop_buy = Many(4, i => Btn("BuyInShop " + i, shop, () => g.BuyInShop(i)).image);
             g.shop_buy_text = Many(4, i => Tr(Txt("shop_buy_text", g.shop_buy[i].transform), "Buy", "Купить"));
             g.shop_buy_sprites = Sprites("shop_buy", 2);
+            Btn("ShopCanvas", shop, g.ShopCanvas);
             g.tweens_shop = Tweens(shop);
 
             Transform starter = Screen("starterPack_canvas", "Starter packs", "Стартовые наборы", out g.starterPack_canvas);
             g.t_starter = Many(2, i => Txt("t_starter " + i, Btn("BuyStarterPack " + i, starter, () => g.BuyStarterPack(i)).transform));
+            Btn("StarterPacksCanvas", starter, g.StarterPacksCanvas);
             g.tweens_starter = Tweens(starter);
 
             Transform load = Screen("load_canvas", "Supply drop", "Груз", out g.load_canvas);
@@ -361,6 +376,7 @@ namespace Survival.Example
             g.pet_buy_text = Many(4, i => Tr(Txt("pet_buy_text", g.pet_buy_button[i].transform, false), "Free", "Бесплатно"));
             g.pet_lock_text = Many(4, i => Tr(Txt("pet_lock_text", g.pet_buy_button[i].transform, false), "Locked", "Закрыто"));
             g.pet_buy_sprites = Sprites("pet_buy", 2);
+            Btn("PetShopCanvas", petShop, g.PetShopCanvas);
         }
     }
 }

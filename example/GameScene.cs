@@ -35,8 +35,9 @@ namespace Survival.Example
 
         /// <summary>
         /// Every button by object name (handler name, argument after a space); refilled at each build.
+        /// A screen holds its own buttons of the names that use and leave it, so a name can have several.
         /// </summary>
-        public static Dictionary<string, Button> Buttons = new Dictionary<string, Button>();
+        public static Dictionary<string, List<Button>> Buttons = new Dictionary<string, List<Button>>();
 
         static GameManager game;
         static GUIManager gui;

@@ -90,11 +90,12 @@ namespace Survival.Example
 
         static void Press(string name)
         {
-            if (!GameScene.Buttons.TryGetValue(name, out Button button))
+            if (!GameScene.Buttons.TryGetValue(name, out List<Button> buttons))
             {
                 System.Console.WriteLine("no button " + name);
             }
-            else if (!EngineHost.Click(button))
+            // The first of that name that can be clicked now takes the click.
+            else if (!buttons.Exists(EngineHost.Click))
             {
                 System.Console.WriteLine("button " + name + " refused (disabled or hidden)");
             }

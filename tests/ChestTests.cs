@@ -27,6 +27,7 @@ namespace Survival.Tests
             Do("press ChestInvCell 15", "press ChestMove");
             Assert.Equal((0, 5), (chest.ItemCount(RES_WOOD), Count(RES_WOOD)));
             Inventory.Instance.AddItem(RES_LEAF, 1);
+            chest.DoAction();
             Do("press ChestInvCell 17", "press ChestMove");
             Assert.Equal((2, 0), (chest.ItemCount(RES_LEAF), Count(RES_LEAF)));
         }

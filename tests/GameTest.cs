@@ -69,7 +69,7 @@ namespace Survival.Tests
         /// </summary>
         protected static bool Press(string name)
         {
-            return EngineHost.Click(GameScene.Buttons[name]);
+            return GameScene.Buttons[name].Exists(EngineHost.Click);
         }
 
         protected static int Count(ItemType itemType)

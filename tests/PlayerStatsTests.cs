@@ -64,7 +64,7 @@ namespace Survival.Tests
             Do("press SliderHp");
             Assert.True(Gui.lose_canvas.enabled);
             Assert.Equal(0, Time.timeScale);
-            Do("press Pause", "press MainMenu");
+            Do("press MainMenu");
             Assert.Empty(Object.FindObjectsOfType<Player>());
         }
     }
