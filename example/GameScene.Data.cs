@@ -419,11 +419,12 @@ namespace Survival.Example
         }
 
         /// <summary>
-        /// A mob: its senses are a thin trigger slab at the player's height, its body a "Hit" child.
+        /// A mob: its senses are a thin trigger slab at the player's height on layer 2 ("Ignore Raycast",
+        /// so rays without a mask pass it), its body a "Hit" child.
         /// </summary>
         static T Mob<T>(GameObject go, MobType type, string en, string ru) where T : Mobs
         {
-            go.layer = 12;
+            go.layer = 2;
             T mob = go.AddComponent<T>();
             go.AddComponent<NavMeshAgent>();
             go.AddComponent<Rigidbody>().isKinematic = true;

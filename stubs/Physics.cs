@@ -132,8 +132,9 @@ namespace UnityEngine
         static List<(Collider, Collider)> overlaps = new List<(Collider, Collider)>();
 
         /// <summary>The nearest enabled collider on an active scene object whose layer is in the mask
-        /// (triggers too); a collider the ray starts inside is not hit.</summary>
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity, int layerMask = -1)
+        /// (by default every layer but 2, "Ignore Raycast"; triggers too); a collider the ray starts
+        /// inside is not hit.</summary>
+        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity, int layerMask = ~(1 << 2))
         {
             hitInfo = default(RaycastHit);
             float len = direction.magnitude;
@@ -192,7 +193,9 @@ namespace UnityEngine
             return amin.x < bmax.x && amax.x > bmin.x && amin.y < bmax.y && amax.y > bmin.y && amin.z < bmax.z && amax.z > bmin.z;
         }
 
-        /// <summary>One physics step: bodies, agents, then trigger enter/stay/exit.</summary>
+        /// <summary>One physics step: bodies, agents, then trigger enter/stay/exit. Exit only for a pair
+        /// whose colliders are both still usable: as in the engine, disabling, deactivating or
+        /// destroying an overlapping collider sends none.</summary>
         internal static void Step()
         {
             float dt = Time.deltaTime;
@@ -226,7 +229,7 @@ namespace UnityEngine
             HashSet<(Collider, Collider)> was = new HashSet<(Collider, Collider)>(before), stays = new HashSet<(Collider, Collider)>(now);
             overlaps = now;
             foreach ((Collider, Collider) p in now) Trigger(was.Contains(p) ? "OnTriggerStay" : "OnTriggerEnter", p.Item1, p.Item2);
-            foreach ((Collider, Collider) p in before) if (!stays.Contains(p)) Trigger("OnTriggerExit", p.Item1, p.Item2);
+            foreach ((Collider, Collider) p in before) if (!stays.Contains(p) && p.Item1.Usable && p.Item2.Usable) Trigger("OnTriggerExit", p.Item1, p.Item2);
         }
 
         // To both colliders' objects and, when elsewhere, the objects holding their Rigidbodies.

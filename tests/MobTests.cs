@@ -33,6 +33,28 @@ namespace Survival.Tests
         }
 
         [Fact]
+        public void HostileMobKeepsChasingWhileThePlayerCastsTheRod()
+        {
+            Wolf wolf = Find<Wolf>();
+            Stand(-30, 24, 180, 0);
+            Do("press SkipTutorial", "press B_Inventory", "press B_cell 5", "press B_use", "wait 1");
+            Assert.Equal(Mobs.MobBeh.Attack, wolf.mobBeh);
+            Do("attack 0.1", "wait 1");
+            Assert.Equal(Mobs.MobBeh.Attack, wolf.mobBeh);
+        }
+
+        [Fact]
+        public void WokenNeutralMobWandersOnItsOwn()
+        {
+            NeutralMob roo = Find<NeutralMob>();
+            Vector3 at = roo.transform.position;
+            Stand(-15, 36, 0, 0);
+            Do("press SkipTutorial", "wait 2");
+            Assert.Equal(Mobs.MobBeh.Move, roo.mobBeh);
+            Assert.True(Vector3.Distance(at, roo.transform.position) > 1);
+        }
+
+        [Fact]
         public void NeutralMobFleesOnlyWhenHitAwake()
         {
             NeutralMob roo = Find<NeutralMob>();

@@ -85,6 +85,19 @@ namespace Survival.Tests
         }
 
         [Fact]
+        public void ACrocodileChasingASwimmerGivesUpWhenTheyBoard()
+        {
+            Stand(31.5f, 0, 90, 0);
+            Mobs croc = Object.FindObjectsOfType<Mobs>().Single(m => m.mobType == MobType.Сrocodile);
+            croc.transform.position = new Vector3(38, 15, 0);
+            Do("wait 1");
+            Assert.Equal(Mobs.MobBeh.Attack, croc.mobBeh);
+            Board();
+            Do("wait 0.5");
+            Assert.Equal(Mobs.MobBeh.Move, croc.mobBeh);
+        }
+
+        [Fact]
         public void OnTheBoatTheActionButtonStaysWhenLookingAwaySoThePlayerCanStepOff()
         {
             Board();
