@@ -367,7 +367,7 @@ namespace Survival.Example
                 else
                 {
                     GardenBed bed = go.AddComponent<GardenBed>();
-                    bed.hp = 2;
+                    bed.hp = 1;
                     bed.sprite = Spr("garden");
                 }
                 return go;

@@ -70,6 +70,15 @@ namespace Survival.Example
         }
 
         /// <summary>
+        /// A screen's action button: it carries a TweenUI, and its click also plays the press shake.
+        /// </summary>
+        static Button Shaking(Button button)
+        {
+            button.onClick.AddListener(button.gameObject.AddComponent<TweenUI>().ClickShake);
+            return button;
+        }
+
+        /// <summary>
         /// Cells, each holding an icon, a selection accent (hidden) and a count. The button, named
         /// NAME 0.., sits on the icon, which the code hides on an empty cell.
         /// </summary>
@@ -174,8 +183,9 @@ namespace Survival.Example
             Btn("AdsCanvas ads", hud, () => g.AdsCanvas("ads"));
 
             // Test controls.
-            g.sliderhp = Go("sliderhp", Btn("SliderHp", hud, g.SliderHp).transform).AddComponent<Slider>();
-            g.sliderhp.value = 0;
+            g.sliderhp = Go("SliderHp", hud).AddComponent<Slider>();
+            g.sliderhp.onValueChanged.AddListener(value => g.SliderHp());
+            Sliders["SliderHp"] = g.sliderhp;
             Btn("SetLanguage 0", hud, () => g.SetLanguage(0));
             Btn("SetLanguage 1", hud, () => g.SetLanguage(1));
             Btn("SetSunny", hud, g.SetSunny);
@@ -256,7 +266,7 @@ namespace Survival.Example
             Transform map = Screen("map_canvas", "Map", "Карта", out g.map_canvas);
             g.i_map = Img("i_map", map);
             g.i_player = Img("i_player", g.i_map.transform);
-            g.i_tracker = Img("i_tracker", g.i_map.transform);
+            g.i_tracker = Img("i_tracker", Prefab("Markers").transform);
             Btn("B_Map_Canv", map, g.B_Map_Canv);
             g.tweens_map = Tweens(map);
 
@@ -298,10 +308,10 @@ namespace Survival.Example
             g.inv_exp_t_0 = Txt("inv_exp_t_0", inv);
             g.inv_exp_t_1 = Txt("inv_exp_t_1", inv);
             g.inv_exp_t_2 = Txt("inv_exp_t_2", inv);
-            g.use_button = Btn("B_use", inv, g.B_use);
+            g.use_button = Shaking(Btn("B_use", inv, g.B_use));
             g.use_active = Spr("use_active");
             g.use_desactive = Spr("use_inactive");
-            Btn("B_delete", inv, g.B_delete);
+            Shaking(Btn("B_delete", inv, g.B_delete));
             Btn("SetHand", inv, g.SetHand);
             Btn("B_Inventory", inv, g.B_Inventory);
             g.tweens_inventory = Tweens(inv);
@@ -332,7 +342,7 @@ namespace Survival.Example
             g.resourceCell = Many(3, i => Rect("resourceCell " + i, crf, false));
             g.resourceImage = Many(3, i => Img("resourceImage", g.resourceCell[i]));
             g.resourceText = Many(3, i => Txt("resourceText", g.resourceCell[i]));
-            g.b_craft_item = Btn("CraftItem", crf, g.CraftItem, false);
+            g.b_craft_item = Shaking(Btn("CraftItem", crf, g.CraftItem));
             g.t_craft_item = Tr(Txt("t_craft_item", g.b_craft_item.transform), "Craft", "Создать");
             g.s_craft_item = Sprites("craft_button", 3);
             g.i_crf_ray_target = Img("i_crf_ray_target", crf, false);
@@ -351,14 +361,14 @@ namespace Survival.Example
         {
             Transform shop = Screen("shop_canvas", "Shop", "Магазин", out g.shop_canvas);
             g.shop_count = Many(4, i => Txt("shop_count " + i, shop));
-            g.shop_buy = Many(4, i => Btn("BuyInShop " + i, shop, () => g.BuyInShop(i)).image);
+            g.shop_buy = Many(4, i => Shaking(Btn("BuyInShop " + i, shop, () => g.BuyInShop(i))).image);
             g.shop_buy_text = Many(4, i => Tr(Txt("shop_buy_text", g.shop_buy[i].transform), "Buy", "Купить"));
             g.shop_buy_sprites = Sprites("shop_buy", 2);
             Btn("ShopCanvas", shop, g.ShopCanvas);
             g.tweens_shop = Tweens(shop);
 
             Transform starter = Screen("starterPack_canvas", "Starter packs", "Стартовые наборы", out g.starterPack_canvas);
-            g.t_starter = Many(2, i => Txt("t_starter " + i, Btn("BuyStarterPack " + i, starter, () => g.BuyStarterPack(i)).transform));
+            g.t_starter = Many(2, i => Txt("t_starter " + i, Shaking(Btn("BuyStarterPack " + i, starter, () => g.BuyStarterPack(i))).transform));
             Btn("StarterPacksCanvas", starter, g.StarterPacksCanvas);
             g.tweens_starter = Tweens(starter);
 

@@ -39,6 +39,11 @@ namespace Survival.Example
         /// </summary>
         public static Dictionary<string, List<Button>> Buttons = new Dictionary<string, List<Button>>();
 
+        /// <summary>
+        /// Every slider by object name (its handler's name); refilled at each build.
+        /// </summary>
+        public static Dictionary<string, Slider> Sliders = new Dictionary<string, Slider>();
+
         static GameManager game;
         static GUIManager gui;
         static NotificationManager notes;
@@ -58,6 +63,7 @@ namespace Survival.Example
         public static void Build()
         {
             Buttons.Clear();
+            Sliders.Clear();
             Managers();
             Prefabs();
             game.player = MakePlayer();
@@ -195,7 +201,8 @@ namespace Survival.Example
             bow.arrow = weapons.arrow = Obj("HeldArrow", bow.transform, Vector3.zero);
             bow.arrowPrefab = arrowPrefab;
             bow.SpawnPoint = Obj("SpawnPoint", bow.transform, new Vector3(-0.3f, 0.3f, 0.5f)).transform;
-            Weapon<Fishing>(c, TOOL_ROD, "rod", 0.5f, 0, 0, 0, 1, true);
+            // The rod's cooldown covers one cast, the fishing bar and the catch (2 s each).
+            Weapon<Fishing>(c, TOOL_ROD, "rod", 0.5f, 0, 0, 0, 6.5f, true);
             torch = Weapon<Torch>(c, TOOL_TORCH, "torch", 1, 0.25f, 0.25f, 0.5f, 0.5f, true);
             torch.aud_torch = torch.gameObject.AddComponent<AudioSource>();
             return player;

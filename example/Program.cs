@@ -50,6 +50,10 @@ namespace Survival.Example
                 {
                     Press(line.Substring(5).Trim());
                 }
+                else if (w[0] == "slide" && w.Length > 2)
+                {
+                    Slide(string.Join(" ", w, 1, w.Length - 2), f[w.Length - 1]);
+                }
                 else if (w[0] == "move" && w.Length == 4)
                 {
                     EngineHost.SetAxis("DX", f[1]);
@@ -102,6 +106,22 @@ namespace Survival.Example
             else
             {
                 // A click is taken during a frame; the rest of that frame runs after it.
+                EngineHost.RunFrame();
+            }
+        }
+
+        static void Slide(string name, float value)
+        {
+            if (!GameScene.Sliders.TryGetValue(name, out Slider slider))
+            {
+                System.Console.WriteLine("no slider " + name);
+            }
+            else if (!EngineHost.Slide(slider, value))
+            {
+                System.Console.WriteLine("slider " + name + " refused (disabled or hidden)");
+            }
+            else
+            {
                 EngineHost.RunFrame();
             }
         }

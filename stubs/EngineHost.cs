@@ -37,9 +37,31 @@ namespace UnityEngine
 
         public static bool Click(Button button)
         {
-            if (button == null || !button.enabled || !button.gameObject.activeInHierarchy || !button.gameObject.InScene) return false;
+            if (!Reachable(button)) return false;
             try { button.onClick.Invoke(); }
             catch (Exception e) { World.LogException(e); }
+            return true;
+        }
+
+        /// <summary>Drags a slider to the value; its onValueChanged runs.</summary>
+        public static bool Slide(Slider slider, float value)
+        {
+            if (!Reachable(slider)) return false;
+            slider.value = value;
+            try { slider.onValueChanged.Invoke(value); }
+            catch (Exception e) { World.LogException(e); }
+            return true;
+        }
+
+        static bool Reachable(Behaviour control)
+        {
+            if (control == null || !control.enabled || !control.gameObject.activeInHierarchy || !control.gameObject.InScene) return false;
+            // No input reaches a closed screen: a disabled Canvas on the control or above it.
+            for (Transform t = control.transform; t != null; t = t.parent)
+            {
+                Canvas canvas = t.GetComponent<Canvas>();
+                if (canvas != null && !canvas.enabled) return false;
+            }
             return true;
         }
 

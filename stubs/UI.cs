@@ -18,6 +18,7 @@ namespace UnityEngine
 namespace UnityEngine.Events
 {
     public delegate void UnityAction();
+    public delegate void UnityAction<T0>(T0 arg0);
 
     public class UnityEvent
     {
@@ -28,6 +29,18 @@ namespace UnityEngine.Events
         public void Invoke()
         {
             foreach (UnityAction call in calls.ToArray()) call();
+        }
+    }
+
+    public class UnityEvent<T0>
+    {
+        readonly List<UnityAction<T0>> calls = new List<UnityAction<T0>>();
+
+        public void AddListener(UnityAction<T0> call) { calls.Add(call); }
+
+        public void Invoke(T0 arg0)
+        {
+            foreach (UnityAction<T0> call in calls.ToArray()) call(arg0);
         }
     }
 }
@@ -72,6 +85,9 @@ namespace UnityEngine.UI
     public class Slider : Behaviour
     {
         public float value;
+        public SliderEvent onValueChanged = new SliderEvent();
+
+        public class SliderEvent : Events.UnityEvent<float> { }
     }
 
     public class ScrollRect : Behaviour

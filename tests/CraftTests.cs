@@ -10,6 +10,13 @@ namespace Survival.Tests
     /// </summary>
     public class CraftTests : PlayTest
     {
+        [Fact]
+        public void TheFirstRecipeShownPaidThroughAnAdReadsItsAdCrafts()
+        {
+            Do("press B_Craft_Canv", "press B_Refresh_Craft 2", "press Craft_Cell 2");
+            Assert.Equal("Craft(2)", Gui.t_craft_item.text);
+        }
+
         [Theory]
         [InlineData(BUILD_WORKBENCH, 0, 3)]
         [InlineData(BUILD_STOVE, 2, 2)]

@@ -216,6 +216,7 @@ namespace Survival.Tests
             Assert.Equal(new Vector3(2.5f, 0.9f, 0), Gui.i_player.rectTransform.localPosition);
             Transform map = Gui.i_map.transform;
             Func<IEnumerable<Transform>> markers = () => Enumerable.Range(0, map.childCount).Select(map.GetChild).Where(t => t.name == "i_tracker(Clone)");
+            Assert.Equal(2, map.childCount);
             Assert.Equal(new Vector3(20, 20, 0), markers().Single().localPosition);
             Do("press B_Map_Canv");
             Assert.Empty(markers());
@@ -249,8 +250,7 @@ namespace Survival.Tests
         public void HpSliderAndSetHandTestControls()
         {
             Do("press SkipTutorial");
-            Gui.sliderhp.value = 0.3f;
-            Do("press SliderHp");
+            Do("slide SliderHp 0.3");
             Assert.Equal(0.3f, Gui.game_hp_bar.fillAmount);
             Do("press B_Inventory", "press B_cell 0", "press B_use", "press B_Inventory", "press SetHand");
             Assert.Equal(TOOL_HAND, WeaponManager.Instance.current_weapon.GetItemType());

@@ -60,8 +60,7 @@ namespace Survival.Tests
         public void HpSliderAtZeroLosesAndMainMenuLeavesTheScene()
         {
             Do("press SkipTutorial");
-            Gui.sliderhp.value = 0;
-            Do("press SliderHp");
+            Do("slide SliderHp 0");
             Assert.True(Gui.lose_canvas.enabled);
             Assert.Equal(0, Time.timeScale);
             Do("press MainMenu");

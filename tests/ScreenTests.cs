@@ -1,3 +1,5 @@
+using Survival.Example;
+using UnityEngine;
 using Xunit;
 
 namespace Survival.Tests
@@ -7,6 +9,16 @@ namespace Survival.Tests
     /// </summary>
     public class ScreenTests : PlayTest
     {
+        [Fact]
+        public void AnActionButtonShakesWhenPressed()
+        {
+            Transform delete = GameScene.Buttons["B_delete"][0].transform;
+            Do("press B_Inventory", "press B_cell 9", "press B_delete");
+            Assert.True(delete.localScale.x < 0.9f);
+            Do("wait 1");
+            Assert.Equal(1, delete.localScale.x, 3);
+        }
+
         [Fact]
         public void AClosedScreenAndAnEmptyCellRefuseTheirButtons()
         {
@@ -27,7 +39,7 @@ namespace Survival.Tests
                 Assert.True(Press(name));
                 Assert.True(Press(name));
                 Assert.True(Gui.game_canvas.enabled);
-                Assert.Equal(1, UnityEngine.Time.timeScale);
+                Assert.Equal(1, Time.timeScale);
             }
         }
     }

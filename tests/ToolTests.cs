@@ -11,6 +11,23 @@ namespace Survival.Tests
     public class ToolTests : PlayTest
     {
         [Fact]
+        public void HeldAttackWithTheRodCastsOnceUntilTheCatch()
+        {
+            Use(5);
+            Stand(27, 0, 90, 0);
+            Do("attack 3.5", "wait 6");
+            Assert.Equal(0.96f, Inventory.Instance.GetItemHp(TOOL_ROD), 3);
+        }
+
+        [Fact]
+        public void APlacedGardenBedShowsFullHpOnTheTargetPanel()
+        {
+            Face(10, 0, Place(BUILD_GARDEN, new Vector3(10, 15.5f, 1.5f)).transform.position);
+            Do("wait 0.2");
+            Assert.Equal(1f, NotificationManager.Instance.TargetHpBar.fillAmount);
+        }
+
+        [Fact]
         public void ThePickBreaksARockIntoItsStonesAndEachCountsForTheTask()
         {
             Use(1);
