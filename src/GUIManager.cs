@@ -1593,8 +1593,8 @@ namespace Survival
             for (int i = 0; i < trackers.Count; i++)
             {
                 _trackers.Add(Instantiate(i_tracker, i_map.rectTransform.localPosition, i_map.rectTransform.localRotation, i_map.rectTransform));
-                // Tracker markers use raw world X and Z as map position.
-                _trackers[_trackers.Count - 1].rectTransform.localPosition = new Vector3(trackers[i].transform.position.x, trackers[i].transform.position.z, 0);
+                // Tracker markers use the player marker's scale: world X and Z divided by 2.
+                _trackers[_trackers.Count - 1].rectTransform.localPosition = new Vector3(trackers[i].transform.position.x / 2f, trackers[i].transform.position.z / 2f, 0);
                 Color c = trackers[i].color;
                 // Any alpha of 1 or more on a Color renders fully opaque, so markers ignore the
                 // tracker color's alpha.
@@ -1701,8 +1701,8 @@ namespace Survival
             for (int i = 0; i < 4; i++)
             {
                 shop_buy[i].sprite = shop_buy_sprites[0];
-                // Each button's label is restored from translation entry 0.
-                shop_buy_text[i].text = shop_buy_text[i].GetComponent<Translation>().translations[0];
+                // Each button's label is restored in the current language.
+                shop_buy_text[i].text = shop_buy_text[i].GetComponent<Translation>().translations[(int)LocalizationManager.Instance.language];
             }
         }
         #endregion

@@ -37,10 +37,15 @@ namespace Survival
         MobData mobData = new MobData();
         #endregion
 
+        // Set in Awake so SetData, called later, can override it.
+        void Awake()
+        {
+            hp = maxHp;
+        }
+
         public void Init()
         {
             mobBeh = MobBeh.Stay;
-            hp = maxHp;
             isAlive = true;
         }
 

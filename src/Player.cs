@@ -450,6 +450,8 @@ namespace Survival
         /// </summary>
         private IEnumerator ITraveled()
         {
+            // The first position is taken a frame later, after a load has moved the player.
+            yield return null;
             Vector3 prevPos = transform.position;
 
             do

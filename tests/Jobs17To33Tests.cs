@@ -217,7 +217,7 @@ namespace Survival.Tests
             Transform map = Gui.i_map.transform;
             Func<IEnumerable<Transform>> markers = () => Enumerable.Range(0, map.childCount).Select(map.GetChild).Where(t => t.name == "i_tracker(Clone)");
             Assert.Equal(2, map.childCount);
-            Assert.Equal(new Vector3(20, 20, 0), markers().Single().localPosition);
+            Assert.Equal(new Vector3(10, 10, 0), markers().Single().localPosition);
             Do("press B_Map_Canv");
             Assert.Empty(markers());
         }

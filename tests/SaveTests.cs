@@ -82,6 +82,26 @@ namespace Survival.Tests
             Assert.Equal(3, Object.FindObjectsOfType<Tree>().Length);
         }
 
+        [Fact]
+        public void LoadedMobKeepsItsHpAndDiesOnTheHitItAllows()
+        {
+            Stand(-30, 28.5f, 0, 35);
+            Do("press SkipTutorial", "attack 0.6", "press Pause", "press Save", "wait 1.3");
+            Start(continueGame: true);
+            Wolf wolf = Find<Wolf>();
+            Do("turn 0 35", "attack 0.1");
+            Assert.False(wolf.IsAlive());
+        }
+
+        [Fact]
+        public void RestartPaysNoWalkForTheMoveToTheSavedSpot()
+        {
+            Stand(0, -30, 180, 0);
+            GameManager.Instance.Save();
+            Do("press SkipTutorial", "press Pause", "press Restart", "wait 1.1");
+            Assert.Equal(0, TaskManager.Instance.taskList[1].taskList[0].current_value);
+        }
+
         [Theory]
         [InlineData(true)]
         [InlineData(false)]
