@@ -50,9 +50,9 @@ namespace Survival.Example
                 {
                     Press(line.Substring(5).Trim());
                 }
-                else if (w[0] == "slide" && w.Length > 2)
+                else if (w[0] == "slide" && w.Length == 3)
                 {
-                    Slide(string.Join(" ", w, 1, w.Length - 2), f[w.Length - 1]);
+                    Slide(w[1], f[2]);
                 }
                 else if (w[0] == "move" && w.Length == 4)
                 {

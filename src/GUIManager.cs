@@ -1702,7 +1702,7 @@ namespace Survival
             {
                 shop_buy[i].sprite = shop_buy_sprites[0];
                 // Each button's label is restored in the current language.
-                shop_buy_text[i].text = shop_buy_text[i].GetComponent<Translation>().translations[(int)LocalizationManager.Instance.language];
+                shop_buy_text[i].GetComponent<Translation>().SetTranslation(LocalizationManager.Instance.language);
             }
         }
         #endregion
