@@ -23,9 +23,9 @@ namespace Survival{
 
 		void OnDisable(){
 			arrow.SetActive(false);
-			// The aim can be destroyed before this runs on scene teardown, so its object is
-			// checked first.
-			if(GUIManager.Instance.aim.gameObject != null){
+			// The aim can be destroyed before this runs on scene teardown, so it is checked
+			// first.
+			if(GUIManager.Instance.aim != null){
 				GUIManager.Instance.aim.gameObject.SetActive(false);
 			}
 		}

@@ -132,8 +132,7 @@ namespace Survival
             hp -= damage;
             if (hp <= 0)
             {
-                // Destroyed chest returns as a chest item; the stored items are not given back
-                // here.
+                // Destroyed chest returns as a chest item, with its stored items.
                 AddToInventory();
                 GameManager.Instance.player.GainExp(1);
             }
@@ -141,8 +140,18 @@ namespace Survival
 
         public void AddToInventory()
         {
-            Inventory.Instance.AddItem(ItemType.BUILD_CHEST, 1);
-            Destroy(gameObject);
+            // Stored items go back first; those that find no room keep the chest standing.
+            foreach (InventoryCell cell in items.ToArray())
+            {
+                if (Inventory.Instance.AddItem(cell.itemType, cell.count))
+                {
+                    items.Remove(cell);
+                }
+            }
+            if (items.Count == 0 && Inventory.Instance.AddItem(ItemType.BUILD_CHEST, 1))
+            {
+                Destroy(gameObject);
+            }
         }
 
         public InteractingType GetInteractingType()

@@ -67,7 +67,8 @@ public class Fishing : Weapons, Iweapon
 		if(gameObject.activeSelf){
 			WeaponManager.Instance.anim.SetBool("catchRod", true);
 			GameManager.Instance.player.Fishing(true);
-			StartCoroutine(ICatch());
+			// Run by the weapon manager, so a weapon switch during the catch does not stop it.
+			WeaponManager.Instance.StartCoroutine(ICatch());
 		}		
 	}
 

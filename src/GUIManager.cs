@@ -283,13 +283,12 @@ namespace Survival
             map_canvas.enabled = false;
             gameMod = GAMEMOD.GAME;
             player = GameManager.Instance.player;
-            BarsRefresh();
-            attack_image.sprite = ItemManager.Instance.GetItemInfo(ItemType.TOOL_HAND).sprite;
-
             // The previous values are set to the current ones so that the first refresh after Init
             // plays no accent.
             prev_upd_lvl = player.Level;
             prev_upd_xp = player.Exp;
+            BarsRefresh();
+            attack_image.sprite = ItemManager.Instance.GetItemInfo(ItemType.TOOL_HAND).sprite;
             BarsRefresh();
         }
 
@@ -1873,7 +1872,7 @@ namespace Survival
 
             // Each panel takes 102 units, so the content height is 102 × count. For example, 5
             // tasks give a height of 510.
-            task_content.sizeDelta = new Vector2(task_content.rect.x, l.Count * 102);
+            task_content.sizeDelta = new Vector2(task_content.rect.width, l.Count * 102);
 
             for (int i=0;i<l.Count;i++)
             {

@@ -21,7 +21,13 @@ namespace Survival
     {
         public Plant plant;
         public float hp;
+        float maxHp;
         public Sprite sprite;
+
+        void Awake()
+        {
+            maxHp = hp;
+        }
 
         public string GetName()
         {
@@ -36,9 +42,8 @@ namespace Survival
 
         public float GetHp()
         {
-            // Returned raw, not divided by a maximum like other objects, while the HP bar expects
-            // a 0 to 1 fill.
-            return hp;
+            // A 0 to 1 fill for the HP bar, like other objects.
+            return hp / maxHp;
         }
 
         public GameObject gObject()
@@ -57,8 +62,11 @@ namespace Survival
         }
         public void AddToInventory()
         {
-            Inventory.Instance.AddItem(ItemType.BUILD_GARDEN, 1);
-            Destroy(gameObject);
+            // With no room in the inventory the bed stays where it is.
+            if (Inventory.Instance.AddItem(ItemType.BUILD_GARDEN, 1))
+            {
+                Destroy(gameObject);
+            }
         }
 
         public void PlantSeeds(ItemType itemType)

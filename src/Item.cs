@@ -61,9 +61,12 @@ namespace Survival
 
         public virtual void AddToInventory()
         {
-            Inventory.Instance.AddItem(itemType, count);
-            SendTask();
-            DestroyItem();
+            // With no room in the inventory the item stays in the world.
+            if (Inventory.Instance.AddItem(itemType, count))
+            {
+                SendTask();
+                DestroyItem();
+            }
         }
 
         void SendTask()

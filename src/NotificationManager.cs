@@ -100,9 +100,12 @@ namespace Survival
             Notification newNot = Instantiate(not_prefab, rect_first_pos);
 
             // The offset computed above is replaced here: each new notice sits 60 units below the
-            // previous one by list count, e.g. the third at -120.
+            // previous one, e.g. the third at -120, wherever a running scroll has lifted it.
             pos = newNot.transform.localPosition;
-            pos.y += -not_list.Count * 60;
+            if (not_list.Count > 0)
+            {
+                pos.y = not_list[not_list.Count - 1].transform.localPosition.y - 60;
+            }
             newNot.transform.localPosition = pos;
             not_list.Add(newNot);
             newNot.image.sprite = ItemManager.Instance.GetItemInfo(itemType).sprite;

@@ -404,6 +404,8 @@ namespace Survival
             if(playerState != PlayerState.Walking)
             {
                     SetState(PlayerState.Walking);
+                    aud_swimming.Stop();
+                    first_person.playingSteps = true;
             }
         }
     }

@@ -19,8 +19,13 @@ namespace Survival
 
         public override void AddToInventory()
         {
-            base.AddToInventory();
-            Remove();
+            // A tree that finds no room in the inventory stays standing and is not recorded as
+            // felled.
+            if (Inventory.Instance.ItemCount(itemType) > 0 || Inventory.Instance.GetFreeSpace() > 0)
+            {
+                base.AddToInventory();
+                Remove();
+            }
         }
 
         /// <summary>

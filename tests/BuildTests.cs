@@ -74,5 +74,21 @@ namespace Survival.Tests
             Assert.Equal(before + 1, Count(type));
             Assert.True(build == null);
         }
+
+        [Theory]
+        [InlineData(BUILD_CUBE_WOOD)]
+        [InlineData(BUILD_CHEST)]
+        [InlineData(BUILD_GARDEN)]
+        public void WithNoRoomInTheInventoryABrokenBuildStays(ItemType type)
+        {
+            Use(0);
+            Inventory.Instance.RemoveItem(type, Count(type));
+            InventoryTests.Fill();
+            GameObject build = Place(type, new Vector3(10, 15.5f, 1.5f));
+            Face(10, 0, build.transform.position);
+            Do("attack 1.5", "wait 0.1");
+            Assert.Equal(0, Count(type));
+            Assert.True(build != null);
+        }
     }
 }

@@ -42,6 +42,23 @@ namespace Survival.Tests
         }
 
         [Fact]
+        public void ABrokenChestGivesBackWhatItHoldsAndStaysWhileThatFindsNoRoom()
+        {
+            chest.AddItem(FOOD_FISH, 2);
+            Do("press ChestCanvasOff");
+            Use(0);
+            InventoryTests.Fill();
+            Face(10, 0, chest.transform.position);
+            Do("attack 1.5", "wait 0.1");
+            Assert.True(chest != null);
+            Assert.Equal((2, 0), (chest.ItemCount(FOOD_FISH), Count(FOOD_FISH)));
+            Inventory.Instance.items.RemoveAt(27);
+            Do("attack 0.5", "wait 0.1");
+            Assert.True(chest == null);
+            Assert.Equal((2, 2), (Count(FOOD_FISH), Count(BUILD_CHEST)));
+        }
+
+        [Fact]
         public void MovingTheLastOneOfATypeEndsTheSelection()
         {
             Do("press ChestInvCell 9", "press ChestMove");

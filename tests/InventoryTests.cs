@@ -36,6 +36,22 @@ namespace Survival.Tests
         }
 
         [Fact]
+        public void WithNoRoomForANewTypeLootAndATreeStayInTheWorld()
+        {
+            Inventory.Instance.RemoveItem(RES_WOOD, 5);
+            Fill();
+            Face(3, 1.5f, Example.GameScene.BananaPos);
+            Do("wait 0.2", "press ItemDoAction", "wait 0.1");
+            Assert.Contains(Object.FindObjectsOfType<Item>(), i => i.itemType == FOOD_BANANA);
+            Use(0);
+            Stand(0, 0, 0, 0);
+            Do("attack 1.1", "wait 0.8");
+            Assert.Equal((0, 0), (Count(FOOD_BANANA), Count(RES_WOOD)));
+            Assert.Empty(ResourceManager.Instance.felledTrees);
+            Assert.True(ResourceManager.Instance.trees[0] != null);
+        }
+
+        [Fact]
         public void DeletingTheLastOfAStackRemovesTheCellAndTheSelection()
         {
             Do("press B_Inventory", "press B_cell 9", "press B_delete");
