@@ -206,7 +206,7 @@ namespace Survival.Example
             n.TargetIcon = Img("TargetIcon", n.im_desc.transform);
             n.b_item_action_bg = Go("b_item_action_bg", hud, false);
             n.b_item_action = Btn("ItemDoAction", n.b_item_action_bg.transform, n.ItemDoAction);
-            n.inrItmSpr = new List<Sprite>(Sprites("action", 3));
+            n.interactingItemSprites = new List<Sprite>(Sprites("action", 3));
 
             GameObject note = Prefab("Notification");
             n.not_prefab = note.AddComponent<Notification>();

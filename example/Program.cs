@@ -184,7 +184,7 @@ namespace Survival.Example
             Shown(list, "im_desc", n.im_desc, n.TargetHpBar);
             if (Visible(n.b_item_action.image))
             {
-                list.Add("ItemDoAction " + (InteractingType)n.inrItmSpr.IndexOf(n.b_item_action.image.sprite));
+                list.Add("ItemDoAction " + (InteractingType)n.interactingItemSprites.IndexOf(n.b_item_action.image.sprite));
             }
             Print("shown: " + string.Join(", ", list));
 

@@ -16,8 +16,8 @@ namespace Survival
         private float speed;
         private float r_speed;
         private float toOrbitAngle;
-        private int timer0;
-        private float timer1;
+        private int distCheckFrames;
+        private float orbitTimer;
         private float dist;
         private bool flyAround;
         private bool onOrbit = false;
@@ -56,8 +56,8 @@ namespace Survival
 
             // Counts frames rather than seconds, so the player check runs every 21 frames whatever
             // the frame rate.
-            timer0++;
-            if (timer0 > 20)
+            distCheckFrames++;
+            if (distCheckFrames > 20)
             {
                 dist = Vector3.Distance(transform.position, GameManager.Instance.player.transform.position);
                 if (dist < 30)
@@ -74,7 +74,7 @@ namespace Survival
                         // turns for 60 s before r_speed drops to 0.
                         dir = -dir;
                         flyAround = true;
-                        timer1 = 60;
+                        orbitTimer = 60;
                     }
 
                     else if (r_speed - Time.deltaTime > 0)
@@ -89,13 +89,13 @@ namespace Survival
                     Evade();
                 }
 
-                timer0 = 0;
+                distCheckFrames = 0;
             }
 
-            if (timer1 > 0)
+            if (orbitTimer > 0)
             {
-                timer1 -= Time.deltaTime;
-                if (timer1 <= 0)
+                orbitTimer -= Time.deltaTime;
+                if (orbitTimer <= 0)
                 {
                     r_speed = 0;
                 }

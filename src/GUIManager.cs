@@ -255,7 +255,7 @@ namespace Survival
 
 
 
-        List<Image> _trackers = new List<Image>();
+        List<Image> trackerMarkers = new List<Image>();
         List<Tracker> trackers = new List<Tracker>();
 
 
@@ -1237,16 +1237,14 @@ namespace Survival
             b_craft_item.enabled = true;
 
 
-            // The flag is true when the inventory has at least one free slot. It is false when the
-            // inventory is full.
-            bool invisFull;
+            bool invHasSpace;
             if (Inventory.Instance.GetFreeSpace() > 0)
             {
-                invisFull = true;
+                invHasSpace = true;
             }
             else
             {
-                invisFull = false;
+                invHasSpace = false;
             }
 
 
@@ -1277,7 +1275,7 @@ namespace Survival
 
                 // Workbench, bonfire and stove requirements are checked only when there is free
                 // space. With a full inventory the space message is shown instead.
-                if (CraftManager.Instance.recipes[recipe_id[crf_index]].recipeDemand != RecipeDemand.None && invisFull)
+                if (CraftManager.Instance.recipes[recipe_id[crf_index]].recipeDemand != RecipeDemand.None && invHasSpace)
                 {
                     if (CraftManager.Instance.recipes[recipe_id[crf_index]].recipeDemand == RecipeDemand.Workbench && !player.near_workbench)
                     {
@@ -1302,7 +1300,7 @@ namespace Survival
                 b_craft_item.gameObject.SetActive(true);
                 // The button has three states when there is free space: craft, craft by ad with
                 // the remaining count, or wait with the seconds left to refill.
-                if (invisFull)
+                if (invHasSpace)
                 {
                     if (canCraft)
                     {
@@ -1567,11 +1565,11 @@ namespace Survival
                 Time.timeScale = 1f;
                 map_canvas.enabled = false;
                 GameCanvas(true);
-                for (int i = 0; i < _trackers.Count; i++)
+                for (int i = 0; i < trackerMarkers.Count; i++)
                 {
-                    Destroy(_trackers[i].gameObject);
+                    Destroy(trackerMarkers[i].gameObject);
                 }
-                _trackers.Clear();
+                trackerMarkers.Clear();
                 trackers.Clear();
             }
         }
@@ -1591,18 +1589,18 @@ namespace Survival
             trackers.AddRange(FindObjectsOfType<Tracker>());
             for (int i = 0; i < trackers.Count; i++)
             {
-                _trackers.Add(Instantiate(i_tracker, i_map.rectTransform.localPosition, i_map.rectTransform.localRotation, i_map.rectTransform));
+                trackerMarkers.Add(Instantiate(i_tracker, i_map.rectTransform.localPosition, i_map.rectTransform.localRotation, i_map.rectTransform));
                 // Tracker markers use the player marker's scale: world X and Z divided by 2.
-                _trackers[_trackers.Count - 1].rectTransform.localPosition = new Vector3(trackers[i].transform.position.x / 2f, trackers[i].transform.position.z / 2f, 0);
+                trackerMarkers[trackerMarkers.Count - 1].rectTransform.localPosition = new Vector3(trackers[i].transform.position.x / 2f, trackers[i].transform.position.z / 2f, 0);
                 Color c = trackers[i].color;
                 // Any alpha of 1 or more on a Color renders fully opaque, so markers ignore the
                 // tracker color's alpha.
                 c.a = 255;
-                _trackers[_trackers.Count - 1].color = c;
+                trackerMarkers[trackerMarkers.Count - 1].color = c;
                 // Without its own sprite, a tracker keeps the i_tracker prefab's sprite.
                 if (trackers[i].sprite != null)
                 {
-                    _trackers[_trackers.Count - 1].sprite = trackers[i].sprite;
+                    trackerMarkers[trackerMarkers.Count - 1].sprite = trackers[i].sprite;
                 }
             }
         }

@@ -43,12 +43,12 @@ namespace Survival
         /// Linear search; returns null for an unlisted type, which callers here dereference at
         /// once.
         /// </summary>
-        public ItemInfo GetItemInfo(ItemType IT)
+        public ItemInfo GetItemInfo(ItemType itemType)
         {
 
             for (int i = 0; i < itemInfo.Count; i++)
             {
-                if (IT == itemInfo[i].itemType)
+                if (itemType == itemInfo[i].itemType)
                 {
 
                     return itemInfo[i];

@@ -63,7 +63,7 @@ namespace Survival
             if (croc_timer < 0)
             {
                 croc_timer = crocCD;
-                // Crocodiles only appear while the player swims, and at most once per crocDCD
+                // Crocodiles only appear while the player swims, and at most once per crocCD
                 // period.
                 if (player.playerState == PlayerState.Swiming)
                 {
@@ -135,7 +135,7 @@ namespace Survival
             do
             {
                 RaycastHit hit;
-                if (Physics.Raycast(SpawnInSquadPosition(), Vector3.down, out hit, 40f, mask))
+                if (Physics.Raycast(SpawnInSquarePosition(), Vector3.down, out hit, 40f, mask))
                 {
                     if (hit.collider.gameObject.tag == "Ground")
                     {
@@ -156,7 +156,7 @@ namespace Survival
                             Quaternion.Euler(Vector3.zero));
         }
 
-        Vector3 SpawnInSquadPosition()
+        Vector3 SpawnInSquarePosition()
         {
             // Random.Range with ints excludes the upper bound, so x1 and z1 themselves are never
             // picked.

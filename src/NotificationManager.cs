@@ -41,7 +41,7 @@ namespace Survival
         public GameObject b_item_action_bg;
         Player player;
         InteractingItem interactingItem;
-        public List<Sprite> inrItmSpr;
+        public List<Sprite> interactingItemSprites;
 
         public static NotificationManager Instance
         {
@@ -257,7 +257,7 @@ namespace Survival
                                         b_item_action_bg.SetActive(true);
                                         // Sprite list is indexed by InteractingType, so it must
                                         // follow that enum's order.
-                                        b_item_action.image.sprite = inrItmSpr[(int)interactingItem.GetInteractingType()];
+                                        b_item_action.image.sprite = interactingItemSprites[(int)interactingItem.GetInteractingType()];
                                     }
                                     else
                                     {

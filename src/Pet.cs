@@ -344,9 +344,9 @@ namespace Survival
             LayerMask lMask = (LayerMask)(1 << 8 | 1 << 9 | 1 << 10 | 1 << 13);
             Vector3 pos = transform.position;
             pos.y++;
-            Vector3 postionToAttack = (currentEnemy.GetPosition() - pos).normalized;
+            Vector3 attackDirection = (currentEnemy.GetPosition() - pos).normalized;
             RaycastHit hit;
-            if (Physics.Raycast(pos, postionToAttack, out hit, attack_dist+0.5f, lMask))
+            if (Physics.Raycast(pos, attackDirection, out hit, attack_dist+0.5f, lMask))
             {
                 if (hit.collider.tag == "Mob")
                 {

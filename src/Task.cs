@@ -83,17 +83,17 @@ namespace Survival{
 		/// 0 since their progress is not needed.
 		/// </summary>
 		public TaskData GetData(){
-			TaskData _taskData = new TaskData();
-			_taskData.isCompleted = isCompleted;
+			TaskData taskData = new TaskData();
+			taskData.isCompleted = isCompleted;
 			if(!isCompleted){
 				for(int i=0;i< taskList.Count;i++){
-					_taskData.tasksCompleted[i] = taskList[i].isCompleted;
+					taskData.tasksCompleted[i] = taskList[i].isCompleted;
 					if(taskList[i].isCompleted == false){
-						_taskData.tasksValue[i] = taskList[i].current_value;
+						taskData.tasksValue[i] = taskList[i].current_value;
 					}
 				}
 			}
-			return _taskData;
+			return taskData;
 		}
 
 		/// <summary>

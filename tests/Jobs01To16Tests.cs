@@ -92,7 +92,7 @@ namespace Survival.Tests
             Face(3, 1.5f, GameScene.BananaPos);
             Do("wait 0.2");
             Assert.True(Notes.b_item_action_bg.activeSelf);
-            Assert.Equal(Notes.inrItmSpr[(int)InteractingType.Take], Notes.b_item_action.image.sprite);
+            Assert.Equal(Notes.interactingItemSprites[(int)InteractingType.Take], Notes.b_item_action.image.sprite);
             Do("press ItemDoAction");
             Assert.Equal(1, Count(FOOD_BANANA));
             Assert.True(banana == null);
@@ -260,7 +260,7 @@ namespace Survival.Tests
             Do("press SkipTutorial", "turn 90 0", "move 0 1 6.3");
             Face(31.5f, 0, GameScene.BoatPos);
             Do("wait 0.2");
-            Assert.Equal(Notes.inrItmSpr[(int)InteractingType.Take], Notes.b_item_action.image.sprite);
+            Assert.Equal(Notes.interactingItemSprites[(int)InteractingType.Take], Notes.b_item_action.image.sprite);
             Do("press ItemDoAction", "move 0 1 2");
             Assert.NotNull(Player.current_mount);
             Assert.InRange(Player.transform.position.z, 15, 25);

@@ -122,7 +122,7 @@ namespace Survival.Tests
         {
             Stand(GameScene.BedPos.x, GameScene.BedPos.z + 1.5f, 180, 25);
             Do("press SkipTutorial", "wait 0.2");
-            Assert.Equal(GameScene.Buttons["ItemDoAction"][0].image.sprite, NotificationManager.Instance.inrItmSpr[(int)InteractingType.Sleep]);
+            Assert.Equal(GameScene.Buttons["ItemDoAction"][0].image.sprite, NotificationManager.Instance.interactingItemSprites[(int)InteractingType.Sleep]);
             Do("press ItemDoAction");
             Assert.True(Gui.sleep_canvas.enabled);
             Assert.Equal("08:00", Gui.t_sl_timer.text);

@@ -102,7 +102,7 @@ namespace Survival.Tests
         {
             Board();
             Do("wait 0.2");
-            Assert.Equal(NotificationManager.Instance.inrItmSpr[(int)InteractingType.Exit], NotificationManager.Instance.b_item_action.image.sprite);
+            Assert.Equal(NotificationManager.Instance.interactingItemSprites[(int)InteractingType.Exit], NotificationManager.Instance.b_item_action.image.sprite);
             Do("turn 0 0", "wait 1.5");
             Assert.False(NotificationManager.Instance.im_desc.gameObject.activeSelf);
             Assert.True(NotificationManager.Instance.b_item_action_bg.activeSelf);
