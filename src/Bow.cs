@@ -69,7 +69,7 @@ namespace Survival{
 		/// </summary>
 		void Shoot(){
 			arrow.SetActive(false);
-			GameObject go = Instantiate(arrowPrefab, SpawnPoint.position, SpawnPoint.rotation);
+			Instantiate(arrowPrefab, SpawnPoint.position, SpawnPoint.rotation);
 			Inventory.Instance.RemoveItem(ItemType.RES_ARROW,1);
 			GUIManager.Instance.t_block_count.text = Inventory.Instance.ItemCount(ItemType.RES_ARROW).ToString();
 			reloadDelay = 0.4f;

@@ -15,7 +15,6 @@ public class Fishing : Weapons, Iweapon
 		GameManager.Instance.player.Fishing(false);
 		bool canFishing = false;
 		RaycastHit hit;
-		Camera cam = Camera.main;
 		Player player = GameManager.Instance.player;
 
 		// Probe point: 5 units ahead, 1 up, cast 6 down, so water up to 5 units below the feet

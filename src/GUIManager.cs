@@ -1161,8 +1161,7 @@ namespace Survival
         {
             // The button index is cast straight to RecipeType, so tab order must match the enum
             // order.
-            RecipeType rType = (RecipeType)inx;
-            Refresh_Craft(rType);
+            Refresh_Craft((RecipeType)inx);
             crf_index = -1;
             Craft_Refresh_Accent();
             DisplayCraftInformation();
@@ -1581,8 +1580,7 @@ namespace Survival
             i_player.rectTransform.localPosition = new Vector3(player.transform.position.x / 2f, player.transform.position.z / 2f, 0);
             // Negated yaw, because a UI rotation about Z turns the other way from a world turn
             // about Y.
-            Quaternion q = Quaternion.Euler(0, 0, -player.transform.rotation.eulerAngles.y);
-            i_player.rectTransform.localRotation = q;
+            i_player.rectTransform.localRotation = Quaternion.Euler(0, 0, -player.transform.rotation.eulerAngles.y);
 
             // Trackers are gathered again on each opening. Closing the map destroys their markers
             // and clears both lists, so markers do not pile up.

@@ -57,9 +57,8 @@ namespace Survival{
             PlayerPrefs.SetInt("Language",l);
             language = (ELang)l;
 
-            System.Collections.Generic.List<Translation> translations = new System.Collections.Generic.List<Translation>();
-            translations.AddRange(FindObjectsOfType<Translation>());
-            for(int i=0;i< translations.Count;i++){
+            Translation[] translations = FindObjectsOfType<Translation>();
+            for(int i=0;i< translations.Length;i++){
                 translations[i].SetTranslation(language);
             }
         }

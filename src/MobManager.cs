@@ -104,18 +104,15 @@ namespace Survival
             }
         }
 
-        Vector3 SpawnOnCirclePosition(int r, int h)
+        Vector3 SpawnOnCirclePosition(int radius, int h)
         {
-            Vector3 v;
-            int radius = r;
             // Uses the rounded value 3.14 rather than a full circle, which leaves a small gap in
             // the angle range.
-            float angle = Random.Range(0f, (float)2 * 3.14f);
+            float angle = Random.Range(0f, 2 * 3.14f);
             Vector2 pp = new Vector2(GameManager.Instance.player.transform.position.x,
                                         GameManager.Instance.player.transform.position.z);
-            v = new Vector3(radius * (float)System.Math.Sin(angle) + pp.x, h,
+            return new Vector3(radius * (float)System.Math.Sin(angle) + pp.x, h,
                             radius * (float)System.Math.Cos(angle) + pp.y);
-            return v;
         }
 
         public void MobDie(MobType mobType)
@@ -151,7 +148,7 @@ namespace Survival
 
         void SpawnMob(MobType mobType, Vector3 point)
         {
-            var obj = Instantiate(GetMobInfo(mobType).prefab,
+            Instantiate(GetMobInfo(mobType).prefab,
                             point,
                             Quaternion.Euler(Vector3.zero));
         }

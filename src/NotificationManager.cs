@@ -158,15 +158,14 @@ namespace Survival
                 for (int j = 0; j < not_list.Count; j++)
                 {
                     Vector3 lpos = not_list[j].transform.localPosition;
-                    not_list[j].transform.localPosition = new Vector3(lpos.x, lpos.y + 3 * 1, lpos.z);
+                    not_list[j].transform.localPosition = new Vector3(lpos.x, lpos.y + 3, lpos.z);
                 }
                 yield return new WaitForFixedUpdate();
             }
             // Assumes the list is not empty when the scroll ends.
             not_list[0].Hide();
             not_list.RemoveAt(0);
-            int size = not_list.Count;
-            if (size != 0)
+            if (not_list.Count != 0)
             {
                 step_timer = 2f;
                 // After removal index 2 is the third notice, which now enters the visible three.

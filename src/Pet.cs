@@ -221,8 +221,7 @@ namespace Survival
             else
             {
                 anim.SetBool("idle", true);
-                string t = "idle"+rnd.ToString();
-                anim.SetTrigger(t);
+                anim.SetTrigger("idle"+rnd.ToString());
                 StartCoroutine(IIdle());
             }
         }
@@ -241,7 +240,7 @@ namespace Survival
             RaycastHit hit;
             // Layers 4, 9 and 10. A destination is only set when the hit collider is tagged Ground
             // or water; any other hit leaves the pet where it is.
-            LayerMask lMask = (LayerMask)(1 << 4 | 1 << 9 | 1 << 10);
+            LayerMask lMask = 1 << 4 | 1 << 9 | 1 << 10;
             Vector3 point = RandomCircle();
             // The ray starts 2 units above the pet's own height and reaches 5, so ground from 2
             // above to 3 below the pet can be found.
@@ -278,7 +277,7 @@ namespace Survival
         //-------------------------------------WATER--------------------------------------//
          private void CheckWater()
         {
-            LayerMask lMask = (LayerMask)(1 << 4 | 1 << 9 | 1 << 10);
+            LayerMask lMask = 1 << 4 | 1 << 9 | 1 << 10;
             RaycastHit hit;
             if (Physics.Raycast(transform.position, Vector3.down, out hit, 1.5f, lMask))
             {
@@ -341,7 +340,7 @@ namespace Survival
         
         private void Attack()
         {
-            LayerMask lMask = (LayerMask)(1 << 8 | 1 << 9 | 1 << 10 | 1 << 13);
+            LayerMask lMask = 1 << 8 | 1 << 9 | 1 << 10 | 1 << 13;
             Vector3 pos = transform.position;
             pos.y++;
             Vector3 attackDirection = (currentEnemy.GetPosition() - pos).normalized;

@@ -76,7 +76,7 @@ namespace Survival
             int randomZ = UnityEngine.Random.Range(-10, 10);
             randomVec = new Vector3((player.transform.position.x + randomX), (player.transform.position.y + 5.0f), (player.transform.position.z + randomZ));
 
-            LayerMask lMask = (LayerMask)(1 << 4 | 1 << 8 | 1 << 9 | 1 << 10 | 1 << 13 | 1 << 14);
+            LayerMask lMask = 1 << 4 | 1 << 8 | 1 << 9 | 1 << 10 | 1 << 13 | 1 << 14;
             RaycastHit hit;
             if (Physics.Raycast(randomVec, Vector3.down, out hit, 100, lMask))
             {

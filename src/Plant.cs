@@ -79,7 +79,7 @@ namespace Survival
                     if (GenerateOnCircle)
                     {
                         // Angle in 0..2π; fruit lands on the ring at fruit_radius.
-                        float rn = UnityEngine.Random.Range(0, (float)(2 * 3.14f));
+                        float rn = UnityEngine.Random.Range(0, 2 * 3.14f);
                         Vector3 B = new Vector3(
                             fruit_radius * Mathf.Sin(rn) + pos.x,
                             pos.y,

@@ -173,7 +173,7 @@ namespace Survival
     private void FindPets()
     {
         pets.Clear();
-        pets.AddRange(FindObjectsOfType<Pet>() as Pet[]);
+        pets.AddRange(FindObjectsOfType<Pet>());
     }
 
     //-------------------------------------Stats--------------------------------------//
@@ -413,7 +413,7 @@ namespace Survival
     //-------------------------------------WATER--------------------------------------//
     public void CheckWater()
     {
-        LayerMask lMask = (LayerMask)(1 << 4 | 1 << 9 | 1 << 10);
+        LayerMask lMask = 1 << 4 | 1 << 9 | 1 << 10;
         RaycastHit hit;
         if (Physics.Raycast(transform.position, Vector3.down, out hit, 1.5f, lMask))
         {

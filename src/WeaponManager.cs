@@ -35,7 +35,7 @@ public class WeaponManager : MonoBehaviour
 		foreach(GameObject go in go_weap){
 			Iweapon w = go.GetComponent<Iweapon>();
 			weapons.Add(w);
-			go.gameObject.SetActive(false);
+			go.SetActive(false);
 		}
 		current_weapon = weapons[0];
 		arrow.SetActive(false);
