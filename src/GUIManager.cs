@@ -1013,8 +1013,8 @@ namespace Survival
 
         void ChestRefresh()
         {
-            // The chest view has 9 slots and the inventory side has 28. Both loops hide slots past
-            // the current item count.
+            // The chest view has 9 slots and the inventory side one per inventory slot. Both loops
+            // hide slots past the current item count.
             for (int i = 0; i < 9; i++)
             {
                 if (i < current_chest.items.Count)
@@ -1030,7 +1030,7 @@ namespace Survival
                     chest_count[i].gameObject.SetActive(false);
                 }
             }
-            for (int i = 0; i < 28; i++)
+            for (int i = 0; i < Inventory.Instance.maxSize; i++)
             {
                 if (i < Inventory.Instance.items.Count)
                 {
@@ -1080,7 +1080,7 @@ namespace Survival
                     chest_accent[i].gameObject.SetActive(false);
                 }
             }
-            for (int i = 0; i < 28; i++)
+            for (int i = 0; i < Inventory.Instance.maxSize; i++)
             {
                 if (!isChest && i == chest_inv_index)
                 {
@@ -1304,7 +1304,7 @@ namespace Survival
                     if (canCraft)
                     {
                         b_craft_item.image.sprite = s_craft_item[0];
-                        t_craft_item.rectTransform.localPosition = new Vector3(0, 0, 0);
+                        t_craft_item.rectTransform.localPosition = Vector3.zero;
                         t_craft_item.alignment = TextAnchor.MiddleCenter;
 
                         t_craft_item.text = (t_craft_item.GetComponent<Translation>().translations[(int)LocalizationManager.Instance.language]);
@@ -1344,7 +1344,7 @@ namespace Survival
                 {
                     t_crf_space_inv.enabled = true;
                     b_craft_item.image.sprite = s_craft_item[2];
-                    t_craft_item.rectTransform.localPosition = new Vector3(0, 0, 0);
+                    t_craft_item.rectTransform.localPosition = Vector3.zero;
                     t_craft_item.alignment = TextAnchor.MiddleCenter;
                     // With a full inventory the button image stays visible but stops accepting
                     // presses.

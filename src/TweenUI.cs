@@ -9,7 +9,7 @@ namespace Survival{
         Vector3 size;
 
         void Awake(){
-            size = new Vector3(1,1,1);
+            size = Vector3.one;
         }
 
         /// <summary>
