@@ -1,7 +1,7 @@
 using System.Globalization;
 using Xunit;
 using static Survival.ItemType;
-using static Survival.Tests.Jobs17To33Tests;
+using static Survival.Tests.GameSystemTests;
 using UnityEngine;
 
 namespace Survival.Tests

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 using static Survival.ItemType;
-using static Survival.Tests.Jobs17To33Tests;
+using static Survival.Tests.GameSystemTests;
 using Object = UnityEngine.Object;
 
 namespace Survival.Tests

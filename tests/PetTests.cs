@@ -1,6 +1,6 @@
 using UnityEngine;
 using Xunit;
-using static Survival.Tests.Jobs17To33Tests;
+using static Survival.Tests.GameSystemTests;
 using Object = UnityEngine.Object;
 
 namespace Survival.Tests

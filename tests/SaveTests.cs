@@ -3,7 +3,7 @@ using Survival.Example;
 using UnityEngine;
 using Xunit;
 using static Survival.ItemType;
-using static Survival.Tests.Jobs17To33Tests;
+using static Survival.Tests.GameSystemTests;
 using Object = UnityEngine.Object;
 
 namespace Survival.Tests

@@ -9,11 +9,12 @@ using static Survival.ItemType;
 namespace Survival.Tests
 {
     /// <summary>
-    /// One test for each of jobs 1 to 16, played through the example's Game scene.
+    /// One test for each thing the player does in the world, from a new game to the door, played
+    /// through the example's Game scene.
     /// </summary>
-    public class Jobs01To16Tests : PlayTest
+    public class PlayerActionTests : PlayTest
     {
-        public Jobs01To16Tests() : base(false)
+        public PlayerActionTests() : base(false)
         {
         }
 

@@ -10,9 +10,10 @@ using Object = UnityEngine.Object;
 namespace Survival.Tests
 {
     /// <summary>
-    /// One test for each of jobs 17 to 33, played through the Game scene as a player would.
+    /// One test for each of the game's systems, from mobs to the visual helpers, played through the
+    /// Game scene as a player would.
     /// </summary>
-    public class Jobs17To33Tests : GameTest
+    public class GameSystemTests : GameTest
     {
         /// <summary>
         /// Runs frames until the condition holds or the seconds run out; tells whether it held.
